@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HintsRecord 
+{
+	public	int hintIndex;
+	
+	public	string[] hintDescription;
+}

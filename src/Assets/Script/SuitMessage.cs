@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SuitMessage {
+	public List<UIButton> weapons;
+	public StoreItemRecord boss;
+}

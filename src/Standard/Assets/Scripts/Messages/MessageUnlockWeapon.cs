@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MessageUnlockWeapon : Message
+{
+	public WeaponType weaponType;
+	public MessageUnlockWeapon(WeaponType iWeaponType)
+	{
+		weaponType = iWeaponType;
+		register ("MSG_UNLOCK_WEAPON");
+	}
+}
