@@ -141,6 +141,10 @@ public static class GHUtility {
 	public static void PlaySound(Sound iSound, float iVolume) {
 		PlaySound(iSound, Vector3.zero, iVolume);
 	}
+
+	public static void PlaySound(Sound iSound, Vector3 iPosition) {
+		PlaySound(iSound, iPosition, 1f);
+	}
 	
 	
 	public static void PlaySound(Sound iSound, Vector3 iPosition, float iVolume) {
@@ -189,6 +193,10 @@ public static class GHUtility {
 	
 	public static void MoveBy ( GameObject iGameObject, Vector3 iPosition, float iDuration, float iDelay) {
 		GHUtility.MoveBy(iGameObject, iPosition, iDuration, iDelay, EZAnimation.EASING_TYPE.Linear, null, null);
+	}
+
+	public static void MoveBy ( GameObject iGameObject, Vector3 iPosition, float iDuration, float iDelay, EZAnimation.EASING_TYPE iEasing) {
+		GHUtility.MoveBy(iGameObject, iPosition, iDuration, iDelay, iEasing, null, null);
 	}
 	
 	public static void MoveBy ( GameObject iGameObject, Vector3 iPosition, float iDuration, float iDelay, EZAnimation.EASING_TYPE iEasing, EZAnimation.CompletionDelegate iStartDel, EZAnimation.CompletionDelegate iEndDel) {
@@ -266,6 +274,10 @@ public static class GHUtility {
 	
 	public static void RotateBy ( GameObject iGameObject, Vector3 iPosition, float iDuration, float iDelay) {
 		GHUtility.RotateBy(iGameObject, iPosition, iDuration, iDelay, EZAnimation.EASING_TYPE.Linear, null, null);
+	}
+
+	public static void RotateBy ( GameObject iGameObject, Vector3 iPosition, float iDuration, float iDelay, EZAnimation.EASING_TYPE iEasing) {
+		GHUtility.RotateBy(iGameObject, iPosition, iDuration, iDelay, iEasing, null, null);
 	}
 	
 	public static void RotateBy ( GameObject iGameObject, Vector3 iPosition, float iDuration, float iDelay, EZAnimation.EASING_TYPE iEasing, EZAnimation.CompletionDelegate iStartDel, EZAnimation.CompletionDelegate iEndDel) {

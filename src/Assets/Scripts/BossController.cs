@@ -936,7 +936,7 @@ public class BossController : MonoBehaviour
 						GameController.instance.ShowPlayHavenAd(PlayHavenPlacementType.deathAds);
 					}
 					else if(randomAdsFloat2 < (sf.deathAdsPercentageChartBoost + sf.deathAdsPercentagePlayHaven + sf.deathAdsPercentageEvtaZo)) {
-						new MessageShowWeaponPack(sf.deathAdsEvtaZoStoreItem);
+						new MessageShowWeaponPack((StoreItem)sf.deathAdsEvtaZoStoreItem);
 					}
 				}
 			}

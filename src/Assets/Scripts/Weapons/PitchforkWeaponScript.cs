@@ -330,7 +330,7 @@ public class PitchforkWeaponScript : SlashWeaponScript {
          if(colliderObject.tag == "Wall"){
              if(hasPlayerLetGo == false){
                 if(currentVelocity >= wallHitMinimumVelocity){
-                   if(bossHead.bossController.bossState != BossController.BossState.waiting){
+                   if(bossHead.bossController.bossState != BossState.Entering){
                      transform.position = bossHead.transform.position;
                       isSlashing = false;
                       lastDeltaPosition = Vector3.zero;

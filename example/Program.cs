@@ -1,0 +1,146 @@
+// The start: plays Unity's part for Kick the Boss. Builds the scenes, runs the frame loop in game time and reads
+// commands, one a line, from standard input (see the README).
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Scenes.Boot();
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		string line;
+		while (!Host.QuitRequested && (line = input.ReadLine()) != null) {
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) {
+				continue;
+			}
+			Console.WriteLine("> " + line);
+			if (!Run(line)) {
+				break;
+			}
+		}
+		return 0;
+	}
+
+	// Runs one command; false when the game is to end.
+	public static bool Run(string line)
+	{
+		string[] words = line.Split(' ', 2);
+		string rest = words.Length > 1 ? words[1].Trim() : "";
+		string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (words[0]) {
+		case "wait":
+			Host.Run(Number(args[0]));
+			break;
+		case "tap":
+			Touches(new Vector2(Number(args[0]), Number(args[1])), new Vector2(Number(args[0]), Number(args[1])), 0f);
+			break;
+		case "hold":
+			Touches(new Vector2(Number(args[0]), Number(args[1])), new Vector2(Number(args[0]), Number(args[1])), Number(args[2]));
+			break;
+		case "swipe":
+			Touches(new Vector2(Number(args[0]), Number(args[1])), new Vector2(Number(args[2]), Number(args[3])), 0.15f);
+			break;
+		case "press": {
+			AutoSpriteControlBase control = Control<AutoSpriteControlBase>(rest);
+			if (control != null) {
+				control.Tap();
+			}
+			Host.Step();
+			break;
+		}
+		case "call": {
+			// PATH may hold spaces: the method is the first word after the longest path that names an object.
+			string[] parts = rest.Split(' ');
+			for (int n = parts.Length - 1; n >= 1; n--) {
+				GameObject target = Host.Find(string.Join(" ", parts, 0, n));
+				if (target != null) {
+					if (parts.Length > n + 1) {
+						target.SendMessage(parts[n], Argument(string.Join(" ", parts, n + 1, parts.Length - n - 1)));
+					} else {
+						target.SendMessage(parts[n]);
+					}
+					Host.Step();
+					return true;
+				}
+			}
+			Console.WriteLine("no object: " + rest);
+			break;
+		}
+		case "key":
+			Input.SetKeyDown(rest);
+			Host.Step();
+			break;
+		case "hit": {
+			GameObject a = Host.Find(args[0]);
+			GameObject b = Host.Find(args[1]);
+			if (a == null || b == null) {
+				Console.WriteLine("no object: " + (a == null ? args[0] : args[1]));
+			} else {
+				Host.ReportContact(a, b);
+				Host.Step();
+			}
+			break;
+		}
+		case "show": {
+			SpriteText text = Control<SpriteText>(rest);
+			if (text != null) {
+				Console.WriteLine(rest + ": " + text.Text);
+			}
+			break;
+		}
+		case "quit":
+			Host.Quit();
+			return false;
+		default:
+			Console.WriteLine("unknown command: " + words[0]);
+			break;
+		}
+		return !Host.QuitRequested;
+	}
+
+	static T Control<T>(string path) where T : Component
+	{
+		GameObject go = Host.Find(path);
+		T control = go != null ? go.GetComponent<T>() : null;
+		if (control == null) {
+			Console.WriteLine("no " + typeof(T).Name + ": " + path);
+		}
+		return control;
+	}
+
+	// A finger put down at FROM, moved to TO and lifted after SECONDS (at least one frame down).
+	static void Touches(Vector2 from, Vector2 to, float seconds)
+	{
+		int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
+		Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
+		Host.Step();
+		Vector2 last = from;
+		for (int i = 1; i <= frames; i++) {
+			Vector2 position = Vector2.Lerp(from, to, (float)i / frames);
+			TouchPhase phase = position == last ? TouchPhase.Stationary : TouchPhase.Moved;
+			Input.SetTouches(new Touch { fingerId = 0, position = position, deltaPosition = position - last, phase = phase });
+			last = position;
+			Host.Step();
+		}
+		Input.SetTouches(new Touch { fingerId = 0, position = to, phase = TouchPhase.Ended });
+		Host.Step();
+		Input.SetTouches();
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static object Argument(string text)
+	{
+		int number;
+		return int.TryParse(text, out number) ? (object)number : text;
+	}
+}

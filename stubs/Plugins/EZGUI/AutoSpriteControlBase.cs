@@ -1,0 +1,88 @@
+// Stand-in for EZ GUI's AutoSpriteControlBase, the base of every EZ GUI control (plug-in not available here).
+using System;
+using UnityEngine;
+
+[RequireComponent(typeof(Renderer))]
+public class AutoSpriteControlBase : MonoBehaviour, IUIObject
+{
+	[NonSerialized]
+	public object data;
+	public string text = "";
+	public float width;
+	public float height;
+	public Color color = Color.white;
+	public bool controlIsEnabled = true;
+	bool hidden;
+	EZInputDelegate inputDelegate;
+	EZValueChangedDelegate changeDelegate;
+
+	public object Data
+	{
+		get { return data; }
+		set { data = value; }
+	}
+
+	public string Text
+	{
+		get { return text; }
+		set { text = value; }
+	}
+
+	public Color Color
+	{
+		get { return color; }
+		set { color = value; }
+	}
+
+	public void Hide(bool tf)
+	{
+		hidden = tf;
+	}
+
+	public void SetInputDelegate(EZInputDelegate del)
+	{
+		inputDelegate = del;
+	}
+
+	public void AddInputDelegate(EZInputDelegate del)
+	{
+		inputDelegate += del;
+	}
+
+	public void SetValueChangedDelegate(EZValueChangedDelegate del)
+	{
+		changeDelegate = del;
+	}
+
+	public void AddValueChangedDelegate(EZValueChangedDelegate del)
+	{
+		changeDelegate += del;
+	}
+
+	// A finger tap on the control, as EZ GUI reports it: the input delegates see PRESS, then TAP;
+	// unless a delegate turned the TAP into something else, the control reacts and the value-changed delegates run.
+	// A disabled or hidden control ignores the tap.
+	public void Tap()
+	{
+		if (!controlIsEnabled || hidden)
+			return;
+		POINTER_INFO ptr = new POINTER_INFO();
+		ptr.targetObj = this;
+		ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
+		if (inputDelegate != null)
+			inputDelegate(ref ptr);
+		ptr.targetObj = this;
+		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
+		if (inputDelegate != null)
+			inputDelegate(ref ptr);
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+			return;
+		OnTapped();
+		if (changeDelegate != null)
+			changeDelegate(this);
+	}
+
+	protected virtual void OnTapped()
+	{
+	}
+}

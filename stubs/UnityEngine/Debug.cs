@@ -1,0 +1,18 @@
+// Stand-in for Unity's Debug (engine not available here): the player's log is standard output.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
+
+		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Console.Out.WriteLine(Text(message)); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Console.Out.WriteLine(Text(message)); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogException(Exception exception) { Host.LogException(exception); }
+	}
+}

@@ -1,0 +1,117 @@
+// Stand-in for Unity's Input, Touch, TouchPhase and KeyCode (engine not available here): the start sets what the player does, frame by frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		static Touch[] current = new Touch[0];
+		static HashSet<string> keysDown = new HashSet<string>();
+		static HashSet<string> keysUp = new HashSet<string>();
+		static bool mouseDown, mouseUp, mouseHeld;
+
+		public static Vector3 mousePosition { get; set; }
+		public static Vector3 acceleration { get; set; }
+		public static bool multiTouchEnabled { get; set; } = true;
+
+		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
+		public static int touchCount { get { return current.Length; } }
+		public static Touch GetTouch(int index) { return current[index]; }
+
+		public static bool GetKey(string name) { return keysDown.Contains(name.ToLowerInvariant()); }
+		public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
+		public static bool GetKeyDown(string name) { return keysDown.Contains(name.ToLowerInvariant()); }
+		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(KeyName(key)); }
+		public static bool GetKeyUp(string name) { return keysUp.Contains(name.ToLowerInvariant()); }
+		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(KeyName(key)); }
+
+		public static bool GetMouseButton(int button) { return button == 0 && (mouseHeld || mouseDown); }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+
+		// Unity's key names: KeyCode.Escape is "escape", "left" the left arrow, letters and digits as typed.
+		static string KeyName(KeyCode key) { return key.ToString().ToLowerInvariant(); }
+
+		// This frame's touches. As Unity does on a phone, the first touch also drives the mouse
+		// (position, button 0 down on Began, held while Moved/Stationary, up on Ended/Canceled).
+		public static void SetTouches(params Touch[] newTouches)
+		{
+			current = newTouches == null ? new Touch[0] : (Touch[])newTouches.Clone();
+			if (current.Length == 0) return;
+			Touch t = current[0];
+			TouchPhase p = t.phase;
+			SetMouse(t.position, p == TouchPhase.Began, p == TouchPhase.Ended || p == TouchPhase.Canceled, p != TouchPhase.Ended && p != TouchPhase.Canceled);
+		}
+
+		// A key pressed for this frame only (down and held this frame, up the next), by Unity key name or KeyCode name.
+		public static void SetKeyDown(string keyName) { keysDown.Add(keyName.ToLowerInvariant()); }
+
+		// Mouse state: down and up last this frame only; held stays until set again.
+		public static void SetMouse(Vector3 position, bool down, bool up, bool held)
+		{
+			mousePosition = position;
+			mouseDown = down;
+			mouseUp = up;
+			mouseHeld = held;
+		}
+
+		// Called by the core at the end of every frame.
+		internal static void EndFrame()
+		{
+			current = new Touch[0];
+			keysUp = keysDown;
+			keysDown = new HashSet<string>();
+			mouseDown = false;
+			mouseUp = false;
+		}
+
+		// Back to nothing pressed (engine reset).
+		internal static void Reset()
+		{
+			current = new Touch[0];
+			keysDown.Clear();
+			keysUp.Clear();
+			mouseDown = mouseUp = mouseHeld = false;
+			mousePosition = Vector3.zero;
+			acceleration = Vector3.zero;
+		}
+	}
+
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public float deltaTime;
+		public int tapCount;
+		public TouchPhase phase;
+
+		public Touch(int fingerId, Vector2 position, TouchPhase phase)
+		{
+			this.fingerId = fingerId;
+			this.position = position;
+			this.phase = phase;
+			deltaPosition = Vector2.zero;
+			deltaTime = 0f;
+			tapCount = phase == TouchPhase.Began ? 1 : 0;
+		}
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		Menu = 319
+	}
+}

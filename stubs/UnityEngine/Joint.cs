@@ -1,0 +1,42 @@
+// Stand-in for Unity's Joint, FixedJoint, HingeJoint, SpringJoint, ConfigurableJoint and SoftJointLimit (engine not available here): they keep their fields.
+namespace UnityEngine
+{
+	public struct SoftJointLimit
+	{
+		public float limit;
+		public float spring;
+		public float damper;
+		public float bounciness;
+	}
+
+	public class Joint : Component
+	{
+		public Rigidbody connectedBody;
+		public Vector3 anchor;
+		public Vector3 axis = Vector3.right;
+		public float breakForce = float.PositiveInfinity;
+		public float breakTorque = float.PositiveInfinity;
+	}
+
+	public class FixedJoint : Joint
+	{
+	}
+
+	public class HingeJoint : Joint
+	{
+	}
+
+	public class SpringJoint : Joint
+	{
+		public float spring = 2f;
+		public float damper = 0.2f;
+		public float minDistance;
+		public float maxDistance;
+	}
+
+	public class ConfigurableJoint : Joint
+	{
+		public SoftJointLimit linearLimit;
+		public SoftJointLimit angularZLimit;
+	}
+}
