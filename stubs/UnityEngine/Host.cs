@@ -145,10 +145,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>OnApplicationQuit to every script.</summary>
 		/// <summary>The scene object at a name or root-relative path, or null: the start's lookup, which makes up nothing.</summary>
 		public static GameObject Find(string path) { return GameObject.Find(path, false); }
 
+		/// <summary>OnApplicationQuit to every script.</summary>
 		public static void Quit() { MessageAll("OnApplicationQuit", null); }
 
 		/// <summary>OnApplicationPause(paused) to every script.</summary>
@@ -210,14 +210,16 @@ namespace UnityEngine
 			if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null);
 		}
 
-		/// <summary>Awakes a copied tree after Instantiate (all objects first exist, then Awake runs).</summary>
+		/// <summary>A tree became active (or was instantiated): Awake+OnEnable for new scripts, OnEnable for the others.</summary>
 		internal static void AwakeTree(GameObject go)
 		{
 			if (go.isAsset || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.awoken && !mb.destroyed && go.activeInHierarchy) Awaken(mb);
+				if (mb == null || mb.destroyed || !go.activeInHierarchy) continue;
+				if (!mb.awoken) Awaken(mb);
+				else if (mb.enabled) Call(mb, "OnEnable", null);
 			}
 			foreach (Transform child in go.transform.children.ToArray()) AwakeTree(child.gameObject);
 		}
@@ -471,12 +473,6 @@ namespace UnityEngine
 		static void DestroyTree(GameObject go)
 		{
 			if (go.destroyed) return;
-			bool active = go.activeInHierarchy;
-			foreach (Component c in go.components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && mb.awoken && mb.enabled && active) Call(mb, "OnDisable", null);
-			}
 			foreach (Component c in go.components.ToArray()) DestroyComponent(c);
 			foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
 			go.destroyed = true;
@@ -488,6 +484,7 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && mb.awoken)
 			{
+				if (mb.enabled && c.gameObject.activeInHierarchy) Call(mb, "OnDisable", null);
 				StopCoroutines(mb, null);
 				Call(mb, "OnDestroy", null);
 			}
@@ -543,6 +540,9 @@ namespace UnityEngine
 				foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
 				{
 					if (f.GetValue(c) != null) continue;
+					// An engine component's link to another object (a joint's connectedBody) means "none" when null: kept.
+					bool link = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
+					if (link && c.GetType().Assembly == typeof(Host).Assembly) continue;
 					object blank = BlankFor(f.FieldType, f.Name);
 					if (blank != null) f.SetValue(c, blank);
 				}

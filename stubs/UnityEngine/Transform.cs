@@ -118,7 +118,7 @@ namespace UnityEngine
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value, Vector3.up); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
@@ -129,8 +129,6 @@ namespace UnityEngine
 			return p;
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
@@ -139,8 +137,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
