@@ -47,8 +47,22 @@ public static class Program
 			Touches(new Vector2(Number(args[0]), Number(args[1])), new Vector2(Number(args[2]), Number(args[3])), 0.15f);
 			break;
 		case "press": {
-			AutoSpriteControlBase control = Control<AutoSpriteControlBase>(rest);
-			if (control != null) {
+			// PATH [S]: a tap, or a finger held S seconds on the control before it is lifted.
+			float seconds = 0f;
+			string path = rest;
+			int space = rest.LastIndexOf(' ');
+			if (Host.Find(rest) == null && space > 0 && float.TryParse(rest.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+				path = rest.Substring(0, space);
+			}
+			AutoSpriteControlBase control = Control<AutoSpriteControlBase>(path);
+			if (control != null && seconds > 0f) {
+				control.Pointer(POINTER_INFO.INPUT_EVENT.PRESS);
+				for (int i = 0; i < (int)Math.Round(seconds * 60f); i++) {
+					Host.Step();
+					control.Pointer(POINTER_INFO.INPUT_EVENT.NO_CHANGE);
+				}
+				control.Release();
+			} else if (control != null) {
 				control.Tap();
 			}
 			Host.Step();

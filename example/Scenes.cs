@@ -74,6 +74,7 @@ public static class Scenes
 		gameController.iAP_AndroidManager = game.GetComponent<IAP_Android>();
 		gameController.sponsorPayScript = game.GetComponent<SponsorPayScript>();
 		gameController.foregroundController = play.GetComponent<ForegroundController>();
+		gameController.foregroundController.brightLight = Root(roots, "BrightLight", typeof(tk2dSprite)); // the flash of ResetWeaponsAndBoss
 		gameController.hud = hud.GetComponent<HUD>();
 
 		GameObject background = Root(roots, "Background", typeof(tk2dSprite));
@@ -85,6 +86,7 @@ public static class Scenes
 		remainsWall.transform.localScale = new Vector3(8f, 6f, 0.1f);
 		GameObject boxSize = Root(roots, "BoxSize", typeof(BoxCollider));
 		boxSize.GetComponent<BoxCollider>().isTrigger = true;
+		boxSize.layer = 19; // the layer PlaySceneController.PickObject leaves out, so touches reach what is inside
 		boxSize.transform.localScale = new Vector3(8f, 6f, 4f);
 
 		Wall(roots, "Top Wall", new Vector3(0f, 2.9f, 0f), new Vector3(10f, 0.5f, 4f));
@@ -101,7 +103,8 @@ public static class Scenes
 		script.helpPanel.SetActive(false);
 		Path(hud, "Close Menu Button", typeof(UIButton));
 		Path(hud, "Diamond Amount", typeof(SpriteText));
-		Path(hud, "ReviveAmount", typeof(SpriteText));
+		// The hearts counter rests off screen where the HUD moves it when the menu closes (HEART_AMOUNT_MENU_CLOSED).
+		Path(hud, "ReviveAmount", typeof(SpriteText)).transform.position = new Vector3(-6f, 2.2f, -1f);
 		Path(hud, "PreviousWeapon Button", typeof(UIButton));
 		Path(hud, "FavWeapon Group");
 		Path(hud, "FavWeapon Group/FavWeapon Scroll List", typeof(UIScrollList));
@@ -112,9 +115,10 @@ public static class Scenes
 		Path(hud, "Menu System/Panel Text Bubble/BubbleText", typeof(SpriteText));
 		Path(hud, "Menu System/0 Main Menu", typeof(UIPanel));
 		Path(hud, MENU + "Main Menu", typeof(UIButton));
-		Path(hud, MENU + "Weapon", typeof(UIStateToggleBtn));
-		Path(hud, MENU + "Store", typeof(UIStateToggleBtn));
-		Path(hud, MENU + "Options", typeof(UIStateToggleBtn));
+		foreach (string tab in new string[] { "Weapon", "Store", "Options" }) {
+			Path(hud, MENU + tab, typeof(UIStateToggleBtn));
+			Path(hud, MENU + tab + "/Sprite", typeof(tk2dSprite)); // the tab's picture, swapped per language (HUD.ChangeMenuButtonSprite)
+		}
 		Path(hud, MENU + "Background/Fake Button", typeof(UIButton));
 		Path(hud, MENU + "Background/Fake Button2", typeof(UIButton));
 		Path(hud, MENU + "Background/SaleCounter");
@@ -138,12 +142,15 @@ public static class Scenes
 		Path(hud, MENU + "3 Options Menu/ListContainer1/boss voice ON OFF", typeof(UIStateToggleBtn));
 		Path(hud, MENU + "3 Options Menu/ListContainer2/msg ON OFF", typeof(UIStateToggleBtn));
 		Path(hud, MENU + "3 Options Menu/ListContainer2/PrevWeapon ON OFF", typeof(UIStateToggleBtn));
+		Path(hud, MENU + "3 Options Menu/Logo Button", typeof(UIButton));
 	}
 
 	static void Wall(List<GameObject> roots, string name, Vector3 position, Vector3 size)
 	{
-		GameObject wall = Root(roots, name, typeof(WallScript), typeof(BoxCollider));
+		GameObject wall = Root(roots, name, typeof(WallScript), typeof(BoxCollider), typeof(Rigidbody));
 		wall.tag = "Wall";
+		wall.GetComponent<Rigidbody>().isKinematic = true;
+		wall.GetComponent<Rigidbody>().mass = 10f;
 		wall.transform.position = position;
 		wall.transform.localScale = size;
 	}

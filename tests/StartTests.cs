@@ -1,9 +1,32 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 // J01–J09: boot, main menu, save, pause.
-public class StartTests
+public class StartTests : IDisposable
 {
+	const string MENU = "MainMenuController/";
+	const string BACK_PANEL = "AlertPanelFreeCoinPrefab(Clone)";
+
+	public StartTests()
+	{
+		Device.Relaunch();
+	}
+
+	public void Dispose()
+	{
+		Device.Relaunch();
+	}
+
+	// Play with the trial panel dismissed.
+	static string Play()
+	{
+		string folder = GameTestRun.Play();
+		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "wait 0.5");
+		return folder;
+	}
+
 	[Fact]
 	public void FreshDataFolderBootsPlayWithANewTrialGame()
 	{
@@ -11,5 +34,110 @@ public class StartTests
 		Assert.Contains("New Game", GameTestRun.Log);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(500f, GameController.instance.Coins);
+	}
+
+	// J02: Start is ignored while the options are out; then it loads the play scene.
+	[Fact]
+	public void StartLoadsPlayButNotWhileTheOptionsAreOpen()
+	{
+		GameTestRun.Boot();
+		GameTestRun.Do("wait 0.5", "call MainMenuController OpenOptionPanel", "call MainMenuController StartGame", "wait 1");
+		Assert.Equal(0, Application.loadedLevel);
+		GameTestRun.Do("key Escape", "call MainMenuController StartGame", "wait 1");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Contains("New Game", GameTestRun.Log);
+	}
+
+	// J03: the sound and boss-voice toggles are kept in PlayerPrefs, shown at the next boot and used in play.
+	[Fact]
+	public void SoundTogglesAreKeptAndUsedInPlay()
+	{
+		string folder = GameTestRun.Boot();
+		GameTestRun.Do("wait 0.5", "call MainMenuController setVoice", "call MainMenuController setBossVoice");
+		GameTestRun.Boot(folder);
+		GameTestRun.Do("wait 0.5");
+		Assert.Equal("Off", Host.Find(MENU + "OptionPanel/Volume").GetComponent<UIStateToggleBtn>().StateName);
+		Assert.Equal("Off", Host.Find(MENU + "OptionPanel/BossVolume").GetComponent<UIStateToggleBtn>().StateName);
+		GameTestRun.Do("call MainMenuController StartGame", "wait 1");
+		Assert.Equal(0f, GameController.instance.Volume);
+		Assert.Equal(0f, GameController.instance.BossVoice);
+	}
+
+	// J04: help opens; Escape closes it (and does not exit the game).
+	[Fact]
+	public void HelpOpensAndEscapeClosesIt()
+	{
+		GameTestRun.Boot();
+		GameTestRun.Do("wait 0.5", "call MainMenuController OpenHelpPanel");
+		Assert.True(Host.Find(MENU + "InfoPanel").activeSelf);
+		GameTestRun.Do("key Escape");
+		Assert.False(Host.Find(MENU + "InfoPanel").activeSelf);
+		Assert.False(Host.QuitRequested);
+	}
+
+	// J05: exit goes through the Yodo1 exit dialog (answers yes), keeps the play time and quits.
+	[Fact]
+	public void ExitAsksYodo1SavesThePlayTimeAndQuits()
+	{
+		GameTestRun.Boot();
+		string log = GameTestRun.Do("wait 0.5", "call MainMenuController ExitGame");
+		Assert.Contains("Yodo1: ExitGame -> Yes", log);
+		Assert.Contains("exit game>>>>>>>>", log);
+		Assert.True(PlayerPrefs.HasKey("TotalPlayTime"));
+		Assert.True(Host.QuitRequested);
+	}
+
+	// J06: more games opens the China Mobile games page.
+	[Fact]
+	public void MoreGamesOpensTheGamesPage()
+	{
+		GameTestRun.Boot();
+		Assert.Contains("OpenURL: http://g.10086.cn/e/action/middle", GameTestRun.Do("wait 0.5", "call MainMenuController OpenMoreGame"));
+	}
+
+	// J07: nothing is saved at start; the autosave writes after 180 s of play, quitting writes the next file.
+	[Fact]
+	public void AutosaveAfter180SecondsAndSaveOnQuit()
+	{
+		string folder = Play();
+		string first = Path.Combine(folder, "KICK_THE_BOSS_SAVE_1.bin");
+		Assert.False(File.Exists(first));
+		GameTestRun.Do("wait 180");
+		Assert.True(File.Exists(first));
+		GameTestRun.Do("quit");
+		SaveFile save = Device.NewestSave();
+		Assert.Equal(2, save.saveCount);
+		Assert.Equal(500f, save.coins);
+		Assert.True(File.Exists(Path.Combine(folder, "KICK_THE_BOSS_SAVE_2.bin")));
+	}
+
+	// J08: back to the main menu asks first (Escape cancels); Go saves, adds the play time and loads level 0.
+	[Fact]
+	public void BackToMainMenuAsksThenGoesBackAndSaves()
+	{
+		string folder = Play();
+		GameTestRun.Do("call HUD_IPHONE OpenBackMainMenuPanel", "key Escape");
+		Assert.Null(Host.Find(BACK_PANEL));
+		Assert.Equal(1, Application.loadedLevel);
+		GameTestRun.Do("call HUD_IPHONE OpenBackMainMenuPanel", "press " + BACK_PANEL + "/GoButton", "wait 0.5");
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.NotNull(Host.Find("MainMenuController"));
+		Assert.True(Device.PlayTime() > 0);
+		Assert.Equal(500f, Device.NewestSave().coins);
+	}
+
+	// J09: the in-game menu stops the game's time while open; Escape closes and opens it.
+	[Fact]
+	public void InGameMenuPausesTheGame()
+	{
+		Play();
+		Assert.Equal(1f, Time.timeScale);
+		GameTestRun.Do("call HUD_IPHONE OpenMenu", "wait 0.1");
+		Assert.Equal(0f, Time.timeScale);
+		GameTestRun.Do("key Escape", "wait 0.1");
+		Assert.Equal(1f, Time.timeScale);
+		GameTestRun.Do("key Escape", "wait 0.1");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(HUD.bossAction);
 	}
 }

@@ -57,16 +57,16 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (selfActive == value) return;
-			bool was = activeInHierarchy;
+			List<KeyValuePair<GameObject, bool>> before = Host.ActiveStates(this);
 			selfActive = value;
-			Host.ActiveChanged(this, was);
+			Host.ActiveChanged(before);
 		}
 
 		public void SetActiveRecursively(bool state)
 		{
-			bool was = activeInHierarchy;
+			List<KeyValuePair<GameObject, bool>> before = Host.ActiveStates(this);
 			SetSelfRecursive(this, state);
-			Host.ActiveChanged(this, was);
+			Host.ActiveChanged(before);
 		}
 
 		static void SetSelfRecursive(GameObject go, bool state)

@@ -210,10 +210,39 @@ namespace UnityEngine
 			if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", null);
 		}
 
-		/// <summary>A tree became active (or was instantiated): Awake+OnEnable for new scripts, OnEnable for the others.</summary>
+		/// <summary>Awakes a copied tree after Instantiate (all objects first exist, then Awake runs).</summary>
 		internal static void AwakeTree(GameObject go)
 		{
-			if (go.isAsset || !go.activeInHierarchy) return;
+			if (!go.activeInHierarchy) return;
+			Activated(go);
+			foreach (Transform child in go.transform.children.ToArray()) AwakeTree(child.gameObject);
+		}
+
+		/// <summary>Whether each object of the tree is active in hierarchy, parents first (taken before a change).</summary>
+		internal static List<KeyValuePair<GameObject, bool>> ActiveStates(GameObject root)
+		{
+			List<KeyValuePair<GameObject, bool>> list = new List<KeyValuePair<GameObject, bool>>();
+			if (root.isAsset) return list;
+			foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+				list.Add(new KeyValuePair<GameObject, bool>(t.gameObject, t.gameObject.activeInHierarchy));
+			return list;
+		}
+
+		/// <summary>After a change of active states: Awake/OnEnable where an object became active, OnDisable and
+		/// stopped coroutines where it became inactive.</summary>
+		internal static void ActiveChanged(List<KeyValuePair<GameObject, bool>> before)
+		{
+			foreach (KeyValuePair<GameObject, bool> entry in before)
+			{
+				GameObject go = entry.Key;
+				if (go.destroyed || go.activeInHierarchy == entry.Value) continue;
+				if (go.activeInHierarchy) Activated(go);
+				else Deactivated(go);
+			}
+		}
+
+		static void Activated(GameObject go)
+		{
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -221,19 +250,9 @@ namespace UnityEngine
 				if (!mb.awoken) Awaken(mb);
 				else if (mb.enabled) Call(mb, "OnEnable", null);
 			}
-			foreach (Transform child in go.transform.children.ToArray()) AwakeTree(child.gameObject);
 		}
 
-		internal static void ActiveChanged(GameObject go, bool wasActive)
-		{
-			if (go.isAsset || go.destroyed) return;
-			bool now = go.activeInHierarchy;
-			if (now == wasActive) return;
-			if (now) AwakeTree(go);
-			else Deactivate(go);
-		}
-
-		static void Deactivate(GameObject go)
+		static void Deactivated(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
 			{
@@ -242,8 +261,6 @@ namespace UnityEngine
 				StopCoroutines(mb, null);
 				if (mb.enabled) Call(mb, "OnDisable", null);
 			}
-			foreach (Transform child in go.transform.children.ToArray())
-				if (child.gameObject.selfActive) Deactivate(child.gameObject);
 		}
 
 		internal static void EnabledChanged(MonoBehaviour mb)
@@ -502,7 +519,8 @@ namespace UnityEngine
 			if (typeCache.TryGetValue(name, out found)) return found;
 			string[] order = { "Assembly-CSharp", "Plugins", "UnityEngine" };
 			List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
-			try { assemblies.Add(Assembly.Load("Assembly-CSharp")); } catch (Exception) { }
+			foreach (string wanted in order)
+				try { assemblies.Add(Assembly.Load(wanted)); } catch (Exception) { }
 			foreach (string wanted in order)
 				foreach (Assembly a in assemblies)
 					if (found == null && a.GetName().Name == wanted) found = FindIn(a, name);

@@ -41,11 +41,11 @@ namespace UnityEngine
 		internal void SetParentKeepLocal(Transform value)
 		{
 			if (value == parentTransform) return;
-			bool was = gameObject.activeInHierarchy;
+			List<KeyValuePair<GameObject, bool>> before = Host.ActiveStates(gameObject);
 			if (parentTransform != null) parentTransform.children.Remove(this);
 			parentTransform = value;
 			if (value != null) value.children.Add(this);
-			Host.ActiveChanged(gameObject, was);
+			Host.ActiveChanged(before);
 		}
 
 		public Transform root

@@ -59,27 +59,36 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 		changeDelegate += del;
 	}
 
-	// A finger tap on the control, as EZ GUI reports it: the input delegates see PRESS, then TAP;
-	// unless a delegate turned the TAP into something else, the control reacts and the value-changed delegates run.
+	// A finger tap on the control, as EZ GUI reports it: the input delegates see PRESS, then TAP (Release).
 	// A disabled or hidden control ignores the tap.
 	public void Tap()
 	{
 		if (!controlIsEnabled || hidden)
 			return;
-		POINTER_INFO ptr = new POINTER_INFO();
-		ptr.targetObj = this;
-		ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
-		if (inputDelegate != null)
-			inputDelegate(ref ptr);
-		ptr.targetObj = this;
-		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
-		if (inputDelegate != null)
-			inputDelegate(ref ptr);
-		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		Pointer(POINTER_INFO.INPUT_EVENT.PRESS);
+		Release();
+	}
+
+	// The finger lifted over the control: unless a delegate turned the TAP into something else,
+	// the control reacts and the value-changed delegates run.
+	public void Release()
+	{
+		if (!Pointer(POINTER_INFO.INPUT_EVENT.TAP))
 			return;
 		OnTapped();
 		if (changeDelegate != null)
 			changeDelegate(this);
+	}
+
+	// One pointer event to the input delegates (PRESS, NO_CHANGE while held, TAP); false when a delegate changed it.
+	public bool Pointer(POINTER_INFO.INPUT_EVENT evt)
+	{
+		POINTER_INFO ptr = new POINTER_INFO();
+		ptr.targetObj = this;
+		ptr.evt = evt;
+		if (inputDelegate != null)
+			inputDelegate(ref ptr);
+		return ptr.evt == evt;
 	}
 
 	protected virtual void OnTapped()

@@ -22,6 +22,12 @@ namespace Yodo1SDK
 			paidForTest.Add(product);
 		}
 
+		// Only tests call it: takes back their MarkPaidForTest marks.
+		public static void ClearPaidForTest()
+		{
+			paidForTest.Clear();
+		}
+
 		public static void SetPayCallback(MonoBehaviour obj, Yodo1Callback.Callback callback)
 		{
 			payObject = obj;

@@ -241,6 +241,8 @@ public class HUD : MonoBehaviour
         optionBossVoiceOnOffButton = GameObject.Find(path + "Menu System/0 Main Menu/3 Options Menu/ListContainer1/boss voice ON OFF").GetComponent<UIStateToggleBtn>();
         optionMsgOnOffButton = GameObject.Find(path + "Menu System/0 Main Menu/3 Options Menu/ListContainer2/msg ON OFF").GetComponent<UIStateToggleBtn>();
         optionPreviousWeaponOnOffButton = GameObject.Find(path + "Menu System/0 Main Menu/3 Options Menu/ListContainer2/PrevWeapon ON OFF").GetComponent<UIStateToggleBtn>();
+        optionLogoButton = GameObject.Find(path + "Menu System/0 Main Menu/3 Options Menu/Logo Button").GetComponent<UIButton>();
+        optionLogoButton.SetInputDelegate(LogoButtonDelegate);
 
         categoryOfficeButton = GameObject.Find(path + "Menu System/0 Main Menu/1 Weapons Menu/CategoryOffice").GetComponent<UIStateToggleBtn>();
         categoryGunButton = GameObject.Find(path + "Menu System/0 Main Menu/1 Weapons Menu/CategoryGun").GetComponent<UIStateToggleBtn>();
@@ -1589,10 +1591,10 @@ public class HUD : MonoBehaviour
     public string[] GetMostRecentWeapons()
     {
         string[] mostRecentList = new string[5];
-        for (int i = 0; i < favWeaponList.Count; i++)
+        for (int i = 0; i < Math.Min(favWeaponList.Count, 5); i++)
         {
             UIListItemContainer container = (UIListItemContainer)favWeaponList.GetItem(i);
-            UIButton button = container.GetComponentInChildren<UIButton>();
+            UIButton button = container.transform.FindChild(container.name.Replace("ListContainer", "")).GetComponent<UIButton>();
             Hashtable data = button.Data as Hashtable;
             string iWeaponName = data[HUD_WEAPON_NAME] as string;
 
@@ -1604,10 +1606,10 @@ public class HUD : MonoBehaviour
     public bool[] GetFavWeaponsInMostRecentList()
     {
         bool[] favWeaponList1 = new bool[5];
-        for (int i = 0; i < favWeaponList.Count; i++)
+        for (int i = 0; i < Math.Min(favWeaponList.Count, 5); i++)
         {
             UIListItemContainer container = (UIListItemContainer)favWeaponList.GetItem(i);
-            UIButton button = container.GetComponentInChildren<UIButton>();
+            UIButton button = container.transform.FindChild(container.name.Replace("ListContainer", "")).GetComponent<UIButton>();
             Hashtable data = button.Data as Hashtable;
             bool isWeaponInFav = Convert.ToBoolean(data[HUD_IS_WEAPON_FAV]);
 
