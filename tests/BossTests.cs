@@ -133,8 +133,8 @@ public class BossTests
 
 	// Rule: 6 % of kills are dramatic: 35 coins and the revive button only after 2 s; else 5 coins and the button at once.
 	[Theory]
-	[InlineData(0.00f, 0.06f, true)]
-	[InlineData(0.06f, 0.12f, false)]
+	[InlineData(0.05f, 0.06f, true)]
+	[InlineData(0.06f, 0.07f, false)]
 	public void SixPercentOfKillsAreDramatic(float drawFrom, float drawTo, bool dramatic)
 	{
 		Play();

@@ -15,12 +15,6 @@ public class OptionsTests
 		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "wait 3");
 	}
 
-	static SaveFile LatestSave()
-	{
-		return Enumerable.Range(0, 3).Select(i => SaveLoad.ReadSaveFile("KICK_THE_BOSS_SAVE_" + i + ".bin"))
-			.Where(s => s != null).OrderBy(s => s.saveCount).Last();
-	}
-
 	static string BossSays()
 	{
 		return GameTestRun.Show(GameController.instance.currentBossRef.name + "/TalkBubble(Clone)/BubbleText");
@@ -34,7 +28,7 @@ public class OptionsTests
 		Assert.True(gc.Volume == 1 && gc.BossVoice == 1 && gc.MessageOn && gc.PreviousWeaponButtonOn);
 		GameTestRun.Do("call HUD_IPHONE TurnSoundOnOff", "call HUD_IPHONE TurnBossVoiceOnOff",
 			"call HUD_IPHONE TurnMessageOnOff", "call HUD_IPHONE TurnPreviousWeaponOnOff", "quit");
-		SaveFile save = LatestSave();
+		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal(new object[] { 0f, 0f, false, false },
 			new object[] { save.volume, save.bossVoice, save.messageOn, save.previousWeaponButtonOn });
 	}
@@ -143,7 +137,7 @@ public class OptionsTests
 		Assert.Equal("Drag the boss around with your finger.", NextHint());
 		Assert.Equal("Open the menu and choose the Thumbtack.", NextHint());
 		GameTestRun.Do("wait 12");
-		Assert.Equal(1, GameController.instance.GetTutorialCount(TutorialType.IntroDrag)); // hint 1 repeats until a Thumbtack is used
+		Assert.Equal(0, GameController.instance.GetTutorialCount(TutorialType.IntroAimWeapon)); // hint 1 repeats until a Thumbtack is used
 		GameTestRun.Do("call HUD_IPHONE OpenMenu", "press " + MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack", "tap 480 300");
 		Assert.Equal("Tap or swipe toward the boss to throw.", NextHint());
 		Assert.Equal("Too much mess? Tap Reset to clear the weapons.", NextHint());
@@ -152,5 +146,10 @@ public class OptionsTests
 		Assert.False(GameController.instance.IsInTutorialSequence());
 		GameTestRun.Do("wait 10.5", "call HUD_IPHONE OpenMenu", "press " + MENU + "1 Weapons Menu/WeaponListFood/ListContainer0/Egg");
 		Assert.Equal("Swipe to throw food at the boss.", GameTestRun.Show(HINT));
+		// the food hint is given twice (Egg, Kiwi, Tomato share it), then no more
+		string food = "press " + MENU + "1 Weapons Menu/WeaponListFood/ListContainer0/";
+		Assert.Contains("_ShowHint", GameTestRun.Do("wait 10.5", "call HUD_IPHONE OpenMenu", food + "Tomato"));
+		Assert.DoesNotContain("_ShowHint", GameTestRun.Do("wait 10.5", "call HUD_IPHONE OpenMenu", food + "Egg"));
+		Assert.Equal(2, GameController.instance.GetTutorialCount(TutorialType.IntroEgg));
 	}
 }

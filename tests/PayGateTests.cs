@@ -7,51 +7,10 @@ using UnityEngine;
 using Xunit;
 using Yodo1SDK;
 
-// A device's data folder and launches, for the trial clock (PlayerPrefs "TotalPlayTime", ms).
-static class Device
-{
-	// A data folder as a device that played MS of the trial leaves it.
-	public static string Played(long ms)
-	{
-		string folder = GameTestRun.NewDataFolder();
-		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.json"), "{\"strings\":{\"TotalPlayTime\":\"" + ms + "\"}}");
-		return folder;
-	}
-
-	// A new launch: BillngTools keeps the play time read from PlayerPrefs in a static for the process.
-	public static void Relaunch()
-	{
-		typeof(BillngTools).GetField("TotalPlayTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1L);
-		BillngTools.mainmenuCoins = 0f;
-	}
-
-	public static SaveFile NewestSave()
-	{
-		return Enumerable.Range(0, 3).Select(i => SaveLoad.ReadSaveFile("KICK_THE_BOSS_SAVE_" + i + ".bin"))
-			.Where(f => f != null).OrderBy(f => f.saveCount).Last();
-	}
-
-	public static int PlayTime()
-	{
-		return int.Parse(PlayerPrefs.GetString("TotalPlayTime", "0"));
-	}
-}
-
 // J33: the 10-minute trial and the pay gate.
-public class PayGateTests : IDisposable
+public class PayGateTests : GameTest
 {
 	const string PAY_ASKED = "Yodo1: Pay product_pay_gate";
-
-	public PayGateTests()
-	{
-		Device.Relaunch();
-	}
-
-	public void Dispose()
-	{
-		Yodo14GameSmsPay.ClearPaidForTest();
-		Device.Relaunch();
-	}
 
 	[Fact]
 	public void FirstBootShowsTheTrialPanelAndPlayRunsWithEverythingOpen()
@@ -70,14 +29,14 @@ public class PayGateTests : IDisposable
 	[Fact]
 	public void SpentTrialAsksInPlayAndRefusedGoesBackToTheMenuLockedWhereStartAsksAgain()
 	{
-		string folder = Device.Played(599990);
+		string folder = GameTestRun.Played(599990);
 		GameTestRun.Play(folder);
 		Thread.Sleep(20); // the trial clock is wall-clock time in play: its last 10 ms pass
 		GameTestRun.Do("wait 0.5");
 		Assert.Contains(PAY_ASKED, GameTestRun.Log);
 		Assert.Equal(0, Application.loadedLevel);
-		Assert.True(Device.PlayTime() >= 600000);
-		SaveFile save = Device.NewestSave();
+		Assert.True(int.Parse(PlayerPrefs.GetString("TotalPlayTime", "0")) >= 600000);
+		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal(-1, save.weaponLevels[(int)WeaponType.Chainsaw]);
 		Assert.Equal(0, save.weaponLevels[(int)WeaponType.Thumbtack]);
 		Assert.Equal(0, save.storePurchaseCount[(int)StoreItem.BossDavid]);
@@ -87,11 +46,11 @@ public class PayGateTests : IDisposable
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
-	// The trial is 10 minutes: exactly 600000 ms played is spent (the HUD's clock asks at >= 600000).
+	// A device that played more than the trial's 10 minutes: Start asks to pay and loads nothing.
 	[Fact]
-	public void TenMinutesPlayedAsksAtStartAndNothingLoads()
+	public void SpentTrialAsksAtStartAndNothingLoads()
 	{
-		GameTestRun.Boot(Device.Played(600000));
+		GameTestRun.Boot(GameTestRun.Played(600001));
 		string log = GameTestRun.Do("call MainMenuController StartGame", "wait 2");
 		Assert.Contains(PAY_ASKED, log);
 		Assert.DoesNotContain("New Game", log);

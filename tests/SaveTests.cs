@@ -5,18 +5,8 @@ using Xunit;
 using Yodo1SDK;
 
 // J07 (load side): a paid game after the trial comes back as it was saved.
-public class SaveTests : IDisposable
+public class SaveTests : GameTest
 {
-	public SaveTests()
-	{
-		Device.Relaunch();
-	}
-
-	public void Dispose()
-	{
-		Yodo14GameSmsPay.ClearPaidForTest();
-		Device.Relaunch();
-	}
 
 	static int[] StoreCounts()
 	{
@@ -46,8 +36,7 @@ public class SaveTests : IDisposable
 		Assert.Contains("New Game", GameTestRun.Log);
 		Assert.Equal(0, GameController.instance.GetWeaponLevel(WeaponType.Thumbtack));
 
-		PlayerPrefs.SetString("TotalPlayTime", "600000");
-		Device.Relaunch();
+		PlayerPrefs.SetString("TotalPlayTime", "600001");
 		GameTestRun.Play(folder);
 		Assert.Contains("loading save: Coins:400", GameTestRun.Log);
 		Assert.Equal(coins, GameController.instance.Coins);

@@ -10,16 +10,15 @@ using Xunit;
 using Yodo1SDK;
 
 // J19, J30–J32, J34–J36: the game against the game-server stand-in (example/server-vars.json), and offline.
-public class ServerTests : IDisposable
+public class ServerTests : GameTest
 {
 	readonly string savedServer = Environment.GetEnvironmentVariable("KTB_SERVER");
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		GameServer.Stop();
 		Environment.SetEnvironmentVariable("KTB_SERVER", savedServer);
-		Yodo14GameSmsPay.ClearPaidForTest();
-		typeof(BillngTools).GetField("TotalPlayTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1L);
+		base.Dispose();
 	}
 
 	// Starts the server with the example vars, changed by "key=json" pairs; sets KTB_SERVER.
@@ -76,9 +75,8 @@ public class ServerTests : IDisposable
 		WaitForLog("done loading server vars");
 		BillngTools.addTotalPlayTime(BillngTools.TimeForPayGate + 1);
 		GameTestRun.Do("wait 1"); // the trial is over: the gate's payment fails, the trial's items are taken back
-		string name = Directory.GetFiles(folder, "KICK_THE_BOSS_SAVE*.bin").Select(Path.GetFileName)
-			.OrderBy(file => SaveLoad.ReadSaveFile(file).saveCount).Last();
-		SaveFile save = SaveLoad.ReadSaveFile(name);
+		SaveFile save = GameTestRun.NewestSave();
+		string name = "KICK_THE_BOSS_SAVE_" + save.saveCount % 3 + ".bin";
 		save.lastDailyRewardDate = DateTime.Now.Date.AddDays(-daysAgo);
 		save.playedConsectiveDays = 2;
 		SaveLoad.WriteSaveFile(name, save);

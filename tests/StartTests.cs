@@ -4,20 +4,10 @@ using UnityEngine;
 using Xunit;
 
 // J01–J09: boot, main menu, save, pause.
-public class StartTests : IDisposable
+public class StartTests
 {
 	const string MENU = "MainMenuController/";
 	const string BACK_PANEL = "AlertPanelFreeCoinPrefab(Clone)";
-
-	public StartTests()
-	{
-		Device.Relaunch();
-	}
-
-	public void Dispose()
-	{
-		Device.Relaunch();
-	}
 
 	// Play with the trial panel dismissed.
 	static string Play()
@@ -105,7 +95,7 @@ public class StartTests : IDisposable
 		GameTestRun.Do("wait 180");
 		Assert.True(File.Exists(first));
 		GameTestRun.Do("quit");
-		SaveFile save = Device.NewestSave();
+		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal(2, save.saveCount);
 		Assert.Equal(500f, save.coins);
 		Assert.True(File.Exists(Path.Combine(folder, "KICK_THE_BOSS_SAVE_2.bin")));
@@ -122,8 +112,8 @@ public class StartTests : IDisposable
 		GameTestRun.Do("call HUD_IPHONE OpenBackMainMenuPanel", "press " + BACK_PANEL + "/GoButton", "wait 0.5");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.NotNull(Host.Find("MainMenuController"));
-		Assert.True(Device.PlayTime() > 0);
-		Assert.Equal(500f, Device.NewestSave().coins);
+		Assert.True(int.Parse(PlayerPrefs.GetString("TotalPlayTime", "0")) > 0);
+		Assert.Equal(500f, GameTestRun.NewestSave().coins);
 	}
 
 	// J09: the in-game menu stops the game's time while open; Escape closes and opens it.

@@ -7,42 +7,11 @@ using Xunit;
 using Yodo1SDK;
 
 // J16–J23: buying and upgrading weapons, favourites, sale prices, bosses, offices, hearts, the coin tab.
-public class StoreTests : IDisposable
+public class StoreTests : GameTest
 {
 	const string MENU = "HUD_IPHONE/Menu System/0 Main Menu/";
 	const string WEAPONS = MENU + "1 Weapons Menu/WeaponList";
 	const string STORE = MENU + "2 Store Menu/StoreList";
-	bool clockMoved;
-
-	// Takes back this test's pay marks and trial clock (both last for the process).
-	public void Dispose()
-	{
-		Yodo14GameSmsPay.ClearPaidForTest();
-		if (clockMoved) {
-			BillngTools.addTotalPlayTime(-BillngTools.getTotalPlayTime());
-		}
-	}
-
-	// A game after the trial with the gate paid: the trial is played and left (its save is locked but Thumbtack),
-	// ten minutes have passed, the test pays the gate, SAVE may change the save file, then play starts again.
-	void PlayPaid(Action<JsonNode> save = null)
-	{
-		string folder = GameTestRun.Play();
-		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "call HUD_IPHONE OpenBackMainMenuPanel",
-			"press AlertPanelFreeCoinPrefab(Clone)/GoButton", "wait 0.5");
-		clockMoved = true;
-		BillngTools.addTotalPlayTime(BillngTools.TimeForPayGate + 1);
-		Yodo14GameSmsPay.MarkPaidForTest(BillngTools.PRODUCT_Id_PAY_GATE);
-		foreach (string file in Directory.GetFiles(folder, "KICK_THE_BOSS_SAVE_*.bin")) {
-			JsonNode node = JsonNode.Parse(File.ReadAllText(file));
-			if (save != null) {
-				save(node);
-			}
-			File.WriteAllText(file, node.ToJsonString());
-		}
-		GameTestRun.Do("call MainMenuController StartGame", "wait 1.5", "call HUD_IPHONE OpenMenu");
-	}
-
 	static Action<JsonNode> Coins(float coins)
 	{
 		return save => save["coins"] = coins;
@@ -68,7 +37,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J16_BuyingAWeaponTakesItsPriceAndATooDearOneIsRefused()
 	{
-		PlayPaid();
+		GameTestRun.PlayPaid();
 		Assert.Equal(-1, Weapon(WeaponType.Pencil).CurrentLevel);
 		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu");
 		Press(WEAPONS + "Office/ListContainer0/Pencil");
@@ -87,7 +56,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J16_TheThirdRefusalInARowJumpsToTheCoinTab()
 	{
-		PlayPaid();
+		GameTestRun.PlayPaid();
 		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu");
 		Press(WEAPONS + "Gun/ListContainer4/Magnum", 2);
 		Assert.Equal(StoreCategory.Boss, GameController.instance.CurrentStoreCategory);
@@ -98,7 +67,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J17_UpgradingAnOwnedWeaponRaisesItsLevelForItsPrice()
 	{
-		PlayPaid();
+		GameTestRun.PlayPaid();
 		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoUpgradeMode");
 		Press(WEAPONS + "Office/ListContainer0/Thumbtack");
 		Assert.Equal(1, Weapon(WeaponType.Thumbtack).CurrentLevel);
@@ -110,7 +79,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J17_UpgradeStopsAtTheTopLevelAndBuysALockedWeapon()
 	{
-		PlayPaid();
+		GameTestRun.PlayPaid();
 		for (int i = 0; i < 3; i++) {
 			GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoUpgradeMode");
 			Press(WEAPONS + "Office/ListContainer0/Thumbtack");
@@ -123,9 +92,9 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J18_AnOwnedWeaponGoesToTheFavouritesBarAndTheSaveALockedOneDoesNot()
+	public void J18_AnOwnedWeaponGoesToTheFavouritesBarIsUsedFromItAndKeptInTheSaveALockedOneDoesNot()
 	{
-		PlayPaid();
+		GameTestRun.PlayPaid();
 		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoFavMode");
 		Press(WEAPONS + "Office/ListContainer0/Pencil");
 		Assert.Equal("Pencil is locked. Cannot add to favourite", GameTestRun.Show("HUD_IPHONE/Menu System/Panel Text Bubble/BubbleText"));
@@ -133,9 +102,11 @@ public class StoreTests : IDisposable
 		UIScrollList bar = Host.Find("HUD_IPHONE/FavWeapon Group/FavWeapon Scroll List").GetComponent<UIScrollList>();
 		Assert.Equal(1, bar.Count);
 		Assert.NotNull(Host.Find("HUD_IPHONE/FavWeapon Group/FavWeapon Scroll List/ListContainerThumbtack/Thumbtack"));
+		Assert.Equal(WeaponType.None, GameController.instance.CurrentWeapon);
+		GameTestRun.Do("press HUD_IPHONE/FavWeapon Group/FavWeapon Scroll List/ListContainerThumbtack/Thumbtack");
+		Assert.Equal(WeaponType.Thumbtack, GameController.instance.CurrentWeapon);
 		GameTestRun.Do("quit");
-		SaveFile save = Enumerable.Range(0, 3).Select(i => SaveLoad.ReadSaveFile("KICK_THE_BOSS_SAVE_" + i + ".bin"))
-			.Where(f => f != null).OrderBy(f => f.saveCount).Last();
+		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal("Thumbtack", save.mostRecentWeapons[0]);
 		Assert.True(save.favWeapons[0]);
 		Press(WEAPONS + "Office/ListContainer0/Thumbtack");
@@ -146,7 +117,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J19_ASavedSaleWindowLowersAStoreItemsPrice()
 	{
-		PlayPaid(Sale(StoreItem.BossDavid, 2, 30f, 1, 10000f));
+		GameTestRun.PlayPaid(Sale(StoreItem.BossDavid, 2, 30f, 1, 10000f));
 		Assert.Contains("Sales is ON!", GameTestRun.Log);
 		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryBoss");
 		Press(STORE + "Boss/BossDavid/storeItemButton");
@@ -160,7 +131,7 @@ public class StoreTests : IDisposable
 	[InlineData(33f, -1, 350f)]
 	public void J19_AWeaponsSalePrice(float percentage, int endHours, float coinsLeft)
 	{
-		PlayPaid(Sale(WeaponType.Pen, 1, percentage, endHours, 500f));
+		GameTestRun.PlayPaid(Sale(WeaponType.Pen, 1, percentage, endHours, 500f));
 		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu");
 		Press(WEAPONS + "Office/ListContainer2/Pen");
 		Assert.Equal(coinsLeft, GameController.instance.Coins);
@@ -181,7 +152,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J20_ABossIsBoughtThenSelectedAndATooDearOneIsRefused()
 	{
-		PlayPaid(Coins(10000f));
+		GameTestRun.PlayPaid(Coins(10000f));
 		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryBoss");
 		Press(STORE + "Boss/BossAnBei/storeItemButton");
 		Assert.Contains(BossLine(), new[] { "Ha! You can't afford that!", "Come back when you have more coins!" });
@@ -197,7 +168,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J21_AnOfficeIsBoughtAndSelectedAndVampireJoeInJoesOfficeBringsTheHalloweenDeco()
 	{
-		PlayPaid(Coins(23000f));
+		GameTestRun.PlayPaid(Coins(23000f));
 		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryOffice");
 		Press(STORE + "Office/OfficeDavid/storeItemButton", 2);
 		GameTestRun.Do("wait 0.2");
@@ -230,7 +201,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J22_HeartPricesRiseWithThePurchaseCountAndAShortPurseIsRefused()
 	{
-		PlayPaid(Coins(11800f));
+		GameTestRun.PlayPaid(Coins(11800f));
 		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryCoin");
 		int[] steps = { 100, 200, 350, 500, 700 };
 		float coins = 11800f;
@@ -248,7 +219,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J23_EveryCoinTabPurchaseIsRefusedAsUnpaid()
 	{
-		PlayPaid();
+		GameTestRun.PlayPaid();
 		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryCoin");
 		Assert.Equal(StoreCategory.Coin, GameController.instance.CurrentStoreCategory);
 		string log = "";

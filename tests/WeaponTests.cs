@@ -1,35 +1,40 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+using Yodo1SDK;
 
-// J10–J12: choosing a weapon from the weapons menu, using it on the boss, dragging the boss.
-public class WeaponTests
+// J10–J12: choosing a weapon (menu, previous weapon, office prop), using each kind on the boss, dragging the boss.
+public class WeaponTests : GameTest
 {
 	const string MENU = "HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/";
-	readonly ITestOutputHelper output;
-	public WeaponTests(ITestOutputHelper output) { this.output = output; }
-
-	// Plays the trial (every weapon owned, level 0) and selects WEAPON from its category's list.
-	static BossController Select(string category, string weapon)
+	const string BOSS = "Joe_McLovin(Clone)/";
+	// Plays the trial (every weapon owned) and closes its panel.
+	static BossController Play()
 	{
 		GameTestRun.Play();
-		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "wait 1", "call HUD_IPHONE OpenMenu",
-			"press " + MENU + "Category" + category);
-		int row = Array.FindIndex(GameController.instance.GetWeaponList((WeaponCategory)Enum.Parse(typeof(WeaponCategory), category)),
-			info => info.WeaponType.ToString() == weapon);
-		GameTestRun.Do("press " + MENU + "WeaponList" + category + "/ListContainer" + (row - row % 2) + "/" + weapon);
+		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "wait 1");
 		return GameController.instance.currentBossRef;
 	}
 
-	// The start's commands, plus a finger kept down across commands: "down X Y", "move X Y", "up X Y".
-	static void Play(string commands)
+	// Opens the menu and presses WEAPON in its category's list (two weapons a row).
+	static void Select(string weapon)
+	{
+		WeaponInfo info = GameController.instance.WeaponInfo[(WeaponType)Enum.Parse(typeof(WeaponType), weapon)];
+		int row = Array.IndexOf(GameController.instance.GetWeaponList(info.WeaponCategory), info);
+		GameTestRun.Do("call HUD_IPHONE OpenMenu", "press " + MENU + "Category" + info.WeaponCategory,
+			"press " + MENU + "WeaponList" + info.WeaponCategory + "/ListContainer" + (row - row % 2) + "/" + weapon);
+	}
+
+	// The start's commands, ';' between them, plus a finger kept down across commands: down/move/up X Y.
+	static void Do(string commands)
 	{
 		foreach (string command in commands.Split(';')) {
 			string[] w = command.Trim().Split(' ');
-			TouchPhase phase = w[0] == "down" ? TouchPhase.Began : w[0] == "move" ? TouchPhase.Moved : TouchPhase.Ended;
 			if (w[0] == "down" || w[0] == "move" || w[0] == "up") {
-				Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(float.Parse(w[1]), float.Parse(w[2])), phase = phase });
+				TouchPhase phase = w[0] == "down" ? TouchPhase.Began : w[0] == "move" ? TouchPhase.Moved : TouchPhase.Ended;
+				Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)), phase = phase });
 				Host.Step();
 				Input.SetTouches();
 			} else {
@@ -38,28 +43,119 @@ public class WeaponTests
 		}
 	}
 
-	[Theory]
-	[InlineData("Office", "Thumbtack", "tap 480 400; hit ThumbtackPrefab(Clone) Joe_McLovin(Clone)/head", 5, 1)]
-	[InlineData("Gun", "Pistol", "hold 300 300 1.5; hit PistolPrefab(Clone) Joe_McLovin(Clone)/body", 8, 1)]
-	[InlineData("Food", "Egg", "swipe 200 100 480 400; hit EggPrefab(Clone) Joe_McLovin(Clone)/head", 8, 1)]
-	[InlineData("Misc", "StickyBomb", "swipe 200 100 480 330; hit StickyBombPrefab(Clone) Joe_McLovin(Clone)/body; wait 3", 30, 3)]
-	[InlineData("Knife", "Mace", "tap 200 300; down 200 300; move 300 320; move 400 330; hit MacePrefab(Clone) Joe_McLovin(Clone)/body; up 400 330", 12, 2)]
-	[InlineData("Office", "ExactoKnife", "down 200 300; move 300 310; move 400 320; hit ExactoKnifePrefab(Clone) Joe_McLovin(Clone)/body; up 400 320", 4, 1)]
-	[InlineData("Misc", "Car", "tap 200 300; hit SpawnedCarPrefab(Clone) Joe_McLovin(Clone)/leftFoot", 15, 2)]
-	[InlineData("Gun", "SniperRifle", "tap 480 433; wait 0.5; tap 480 433", 30, 3)]
-	[InlineData("Gun", "ChargableFireball", "hold 200 300 2; wait 2.1; hit ChargableFireballPrefab(Clone) Joe_McLovin(Clone)/body", 15, 2)]
-	public void J11_EachKindOfWeaponHurtsTheBossByItsDamageAndPaysItsCoins(string category, string weapon, string use, float damage, float coins)
+	static int Count(string name)
 	{
-		BossController boss = Select(category, weapon);
+		return UnityEngine.Object.FindSceneObjectsOfType(typeof(Transform)).Count(t => t.name == name);
+	}
+
+	// One weapon of each kind, used with a tap, swipe or hold; weaponPrefab is the object that hurts the boss.
+	[Theory]
+	[InlineData("Thumbtack", "Thumbtack", "tap 300 500; hit ThumbtackPrefab(Clone) " + BOSS + "head")]
+	[InlineData("Pistol", "Pistol", "hold 300 300 1.5; hit PistolPrefab(Clone) " + BOSS + "body")]
+	[InlineData("Egg", "Egg", "swipe 200 100 480 400; hit EggPrefab(Clone) " + BOSS + "head")]
+	[InlineData("StickyBomb", "StickyBomb", "swipe 200 100 480 330; hit StickyBombPrefab(Clone) " + BOSS + "body; wait 3")]
+	[InlineData("Mace", "Mace", "tap 200 300; down 200 300; move 300 320; move 400 330; hit MacePrefab(Clone) " + BOSS + "body; up 400 330")]
+	[InlineData("ExactoKnife", "ExactoKnife", "down 200 300; move 300 310; hit ExactoKnifePrefab(Clone) " + BOSS + "body; up 300 310")]
+	[InlineData("Car", "SpawnedCar", "tap 200 300; hit SpawnedCarPrefab(Clone) " + BOSS + "leftFoot")]
+	[InlineData("SniperRifle", "SniperRifle", "tap 480 433; wait 0.5; tap 480 433")]
+	[InlineData("ChargableFireball", "ChargableFireball", "hold 200 300 2; wait 2.1; hit ChargableFireballPrefab(Clone) " + BOSS + "body")]
+	public void J11_EachKindOfWeaponHurtsTheBossByItsDamageAndPaysItsCoins(string weapon, string weaponPrefab, string use)
+	{
+		BossController boss = Play();
+		Select(weapon);
 		Assert.Equal(weapon, GameController.instance.CurrentWeapon.ToString());
-		float hp = boss.currentHP, cash = GameController.instance.Coins;
-		string log = "";
-		foreach (string c in use.Split(';')) { Play(c);
-			foreach (Transform t in UnityEngine.Object.FindSceneObjectsOfType(typeof(Transform)))
-				if (t.name.Contains(weapon) || t.name.Contains("dragger")) output.WriteLine(c + " :: " + t.name + " at " + t.position + " " + (t.rigidbody ? t.rigidbody.velocity.ToString() : "") + (t.GetComponent<GHDraggableObject>() ? " drag " + t.GetComponent<GHDraggableObject>().isBeingDragged : ""));
+		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/" + weaponPrefab + "Prefab") as GameObject).GetComponent<WeaponScript>();
+		float hp = boss.currentHP, coins = GameController.instance.Coins;
+		Do(use);
+		Assert.Equal(script.damage[0], hp - boss.currentHP, 0);
+		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
+	}
+
+	[Fact]
+	public void J10_PreviousWeaponAndAnOfficePropSelectAWeapon()
+	{
+		Play();
+		Select("Thumbtack");
+		Select("Pencil");
+		GameTestRun.Do("call HUD_IPHONE PreviousWeaponDelegate");
+		Assert.Equal(WeaponType.Thumbtack, GameController.instance.CurrentWeapon);
+		Transform lamp = Host.Find("JoeOfficePrefab(Clone)/TableLamp").transform;
+		Vector3 onDesk = lamp.position;
+		Do("tap 883 169");
+		Assert.Equal(WeaponType.TableLamp, GameController.instance.CurrentWeapon);
+		Assert.NotEqual(onDesk, lamp.position);
+		Select("Thumbtack");
+		Assert.Equal(onDesk, lamp.position);
+	}
+
+	[Fact]
+	public void J12_AFingerOnABossPartDragsItUntilLifted()
+	{
+		BossController boss = Play();
+		Do("down 480 433; move 600 520");
+		Assert.True(boss.head.GetComponent<GHDraggableObject>().isBeingDragged);
+		Vector3 finger = Camera.main.ScreenToWorldPoint(new Vector3(600, 520, 0));
+		Assert.Equal(finger.x, Host.Find("Rigidbody dragger").transform.position.x, 3);
+		Do("up 600 520; wait 0.1");
+		Assert.False(boss.head.GetComponent<GHDraggableObject>().isBeingDragged);
+		Assert.Null(Host.Find("Rigidbody dragger"));
+	}
+
+	// The sniper rifle takes the finger: a touch on the boss shoots instead of dragging.
+	[Fact]
+	public void J12_NoDraggingWhileTheSniperRifleIsSelected()
+	{
+		BossController boss = Play();
+		Select("SniperRifle");
+		Do("down 480 433; move 600 520");
+		Assert.False(boss.head.GetComponent<GHDraggableObject>().isBeingDragged);
+		Do("up 600 520");
+	}
+
+	// Per-type count: EvilSatoSan's cap refuses a second one; Landmine's maximum (3 at level 0) removes the oldest.
+	[Theory]
+	[InlineData("EvilSatoSan", 1, false)]
+	[InlineData("Landmine", 3, true)]
+	public void J11_APerTypeMaximumLimitsHowManyOfAWeaponExist(string weapon, int maximum, bool oldestGoes)
+	{
+		Play();
+		Select(weapon);
+		Do("tap 100 500");
+		GameObject first = Host.Find(weapon + "Prefab(Clone)");
+		Do("tap 200 500; tap 300 500; tap 700 500; wait 0.1");
+		Assert.Equal(maximum, Count(weapon + "Prefab(Clone)"));
+		Assert.Equal(oldestGoes, first == null);
+	}
+
+	// Long-lived projectiles share a 50-slot ring: the 51st destroys the oldest.
+	[Fact]
+	public void J11_TheFiftyFirstProjectileDestroysTheOldest()
+	{
+		Play();
+		Select("Shuriken");
+		Do("tap 100 500");
+		GameObject first = Host.Find("ShurikenPrefab(Clone)");
+		for (int i = 0; i < 49; i++) {
+			Do("tap 100 500");
 		}
-		output.WriteLine(GameTestRun.Log.Substring(Math.Max(0, GameTestRun.Log.Length - 3000)));
-		Assert.Equal(damage, hp - boss.currentHP, 0);
-		Assert.Equal(coins * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - cash, 3);
+		Assert.Equal(50, Count("ShurikenPrefab(Clone)"));
+		Do("tap 100 500; wait 0.1");
+		Assert.Equal(50, Count("ShurikenPrefab(Clone)"));
+		Assert.True(first == null);
+	}
+
+	// After an upgrade (paid game) a new weapon is made at the new level: level 1 damage and coins.
+	[Fact]
+	public void J11_AnUpgradedWeaponHitsWithItsNewLevel()
+	{
+		GameTestRun.PlayPaid();
+		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoUpgradeMode", "press " + MENU + "WeaponListOffice/ListContainer0/Thumbtack");
+		Assert.Equal(1, GameController.instance.GetWeaponLevel(WeaponType.Thumbtack));
+		BossController boss = GameController.instance.currentBossRef;
+		float hp = boss.currentHP, coins = GameController.instance.Coins;
+		Do("tap 300 500; hit ThumbtackPrefab(Clone) " + BOSS + "head");
+		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/ThumbtackPrefab") as GameObject).GetComponent<WeaponScript>();
+		Assert.Equal(script.damage[1], hp - boss.currentHP, 0);
+		Assert.Equal(script.coinsPerHit[1] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
 	}
 }

@@ -85,6 +85,8 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Resources.ClearCache();
 			Input.Reset();
+			Physics.Reset();
+			Random.seed = 1;
 			BuildLevel(level);
 		}
 

@@ -71,7 +71,7 @@ public class BillngTools {
 	
 	//check if time is more than 10min
 	public static bool isTrialing(){
-		if(getTotalPlayTime()>=TimeForPayGate){
+		if(getTotalPlayTime()>TimeForPayGate){
 			return false;
 		}else{
 			return true;

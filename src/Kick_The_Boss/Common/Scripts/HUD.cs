@@ -1809,6 +1809,7 @@ public class HUD : MonoBehaviour
             tempCopyButton.height *= 0.4f;
             tempCopyButton.transform.localPosition = new Vector3(0, 0, -.1f);
             tempCopyButton.gameObject.layer = 8;
+            tempCopyButton.SetInputDelegate(FavWeaponBarDelegate);
             tempCopyButton.Data = data;
 
             UIListItemContainer containerGO = new GameObject("ListContainer" + weapon.name)
