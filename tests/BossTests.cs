@@ -25,13 +25,13 @@ public class BossTests
 		new MessageAttackBoss(Boss.body, damage, WeaponType.Thumbtack, WoundType.Stab, coinsPerHit, critical);
 	}
 
-	// Seeds the random numbers so that their next draw passes the test (the draw a kill makes first).
-	static void NextDraw(Func<float, bool> wanted)
+	// Seeds the random numbers so that their next draws pass the tests, in order (the draws the game makes next).
+	static void NextDraw(params Func<float, bool>[] wanted)
 	{
 		int seed = 1;
 		do {
 			UnityEngine.Random.seed = ++seed;
-		} while (!wanted(UnityEngine.Random.value));
+		} while (!wanted.All(test => test(UnityEngine.Random.value)));
 		UnityEngine.Random.seed = seed;
 	}
 
@@ -67,6 +67,16 @@ public class BossTests
 		Assert.Contains(GameTestRun.Show(BOSS + "/TalkBubble(Clone)/BubbleText"), new[] { "我還沒死！", "想得美，我還站著！" });
 	}
 
+	// J13: standing, his idle action (every 5 s) is a jump, or now and then a fart that he talks about.
+	[Fact]
+	public void StandingBossFartsNowAndThenAsAnIdleAction()
+	{
+		Play();
+		NextDraw(draw => draw > 0.87f && draw <= 0.9f, draw => draw >= 0.1f);
+		GameTestRun.Do("call " + BOSS + " doNextRandomAction");
+		Assert.Contains(GameTestRun.Show(BOSS + "/TalkBubble(Clone)/BubbleText"), new[] { "Excuse me!", "Oops!", "Smell that?" });
+	}
+
 	// J14: enough damage kills him: coins above his head, die count up, revive button in; a heart revives him at once.
 	[Fact]
 	public void EnoughDamageKillsTheBossAndAHeartRevivesHim()
@@ -74,7 +84,7 @@ public class BossTests
 		Play();
 		Attack(149);
 		Host.Step();
-		Assert.Equal(BossState.Idle, Boss.bossState);
+		Assert.Equal(BossState.Stand, Boss.bossState);
 		Attack(5);
 		GameTestRun.Do("wait 2.5");
 		Assert.Equal(BossState.Dead, Boss.bossState);

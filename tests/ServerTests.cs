@@ -97,7 +97,8 @@ public class ServerTests : GameTest
 		BossController boss = GameController.instance.currentBossRef;
 		Assert.True(boss.hasCrown);
 		float diamonds = GameController.instance.Diamonds;
-		boss.KillBoss();
+		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton");
+		new MessageAttackBoss(boss.head, boss.currentHP, WeaponType.Thumbtack, WoundType.Stab, 1, 0);
 		GameTestRun.Do("wait 1");
 		Assert.False(boss.hasCrown);
 		Assert.True(GameController.instance.Diamonds > diamonds);
@@ -132,6 +133,21 @@ public class ServerTests : GameTest
 		Assert.Equal(hearts + 3, GameController.instance.ReviveCount);
 		Assert.Equal(3, GameController.instance.saveFile.playedConsectiveDays);
 		Assert.Equal(DateTime.Now.Date, GameController.instance.saveFile.lastDailyRewardDate);
+	}
+
+	// J36: a tap on the logo opens the studio's page; held 3 s (while the game runs: the hold is timed in game time)
+	// it shows the player's id and posts it.
+	[Fact]
+	public void J36_LogoTapOpensThePageAndAHoldShowsAndPostsThePlayersId()
+	{
+		const string LOGO = "HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/Logo Button";
+		StartServer();
+		GameTestRun.Play();
+		WaitForLog("GH: Done updating player info");
+		Assert.Contains("OpenURL: http://social.example/officegame", GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "press " + LOGO));
+		Assert.DoesNotContain("OpenURL", GameTestRun.Do("press " + LOGO + " 3.5"));
+		Assert.Equal("\n\nSRV12345", GameTestRun.Show("AlertPanelPrefab(Clone)/Description"));
+		Assert.Equal("SRV12345ABCDEFGH", Posted("LogCustomerService.php").Form["GHID"]);
 	}
 
 	[Fact]
