@@ -23,7 +23,7 @@ public class WeaponTests : GameTest
 	{
 		WeaponInfo info = GameController.instance.WeaponInfo[(WeaponType)Enum.Parse(typeof(WeaponType), weapon)];
 		int row = Array.IndexOf(GameController.instance.GetWeaponList(info.WeaponCategory), info);
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "press " + MENU + "Category" + info.WeaponCategory,
+		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInCategory" + info.WeaponCategory,
 			"press " + MENU + "WeaponList" + info.WeaponCategory + "/ListContainer" + (row - row % 2) + "/" + weapon);
 	}
 
@@ -69,6 +69,19 @@ public class WeaponTests : GameTest
 		Do(use);
 		Assert.Equal(script.damage[0], hp - boss.currentHP, 0);
 		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
+	}
+
+	// A category button shows that category's weapon list and moves the others off the screen.
+	[Fact]
+	public void J10_ACategoryShowsItsWeaponList()
+	{
+		Play();
+		Vector3 shown = Host.Find(MENU + "WeaponListOffice").transform.localPosition;
+		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInCategoryGun");
+		Assert.Equal(WeaponCategory.Gun, GameController.instance.CurrentWeaponCategory);
+		Assert.Equal(shown, Host.Find(MENU + "WeaponListGun").transform.localPosition);
+		Assert.NotEqual(shown, Host.Find(MENU + "WeaponListOffice").transform.localPosition);
+		Assert.Equal("500", GameTestRun.Show("HUD_IPHONE/Cash Amount"));
 	}
 
 	[Fact]
