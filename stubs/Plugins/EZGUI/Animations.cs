@@ -6,20 +6,12 @@ public class AnimatePosition : EZAnimation
 {
 	public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		AnimatePosition anim = new AnimatePosition();
-		anim.value = dest;
-		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
-		return anim;
+		return Start(new AnimatePosition(), sub, mode, false, Vector3.zero, dest, interp, dur, delay, startDel, endDel);
 	}
 
 	public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		AnimatePosition anim = new AnimatePosition();
-		anim.from = start;
-		anim.hasFrom = true;
-		anim.value = dest;
-		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
-		return anim;
+		return Start(new AnimatePosition(), sub, mode, true, start, dest, interp, dur, delay, startDel, endDel);
 	}
 
 	protected override Vector3 GetValue()
@@ -38,20 +30,12 @@ public class AnimateScale : EZAnimation
 {
 	public static AnimateScale Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		AnimateScale anim = new AnimateScale();
-		anim.value = dest;
-		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
-		return anim;
+		return Start(new AnimateScale(), sub, mode, false, Vector3.zero, dest, interp, dur, delay, startDel, endDel);
 	}
 
 	public static AnimateScale Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		AnimateScale anim = new AnimateScale();
-		anim.from = start;
-		anim.hasFrom = true;
-		anim.value = dest;
-		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
-		return anim;
+		return Start(new AnimateScale(), sub, mode, true, start, dest, interp, dur, delay, startDel, endDel);
 	}
 
 	protected override Vector3 GetValue()
@@ -70,20 +54,12 @@ public class AnimateRotation : EZAnimation
 {
 	public static AnimateRotation Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		AnimateRotation anim = new AnimateRotation();
-		anim.value = dest;
-		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
-		return anim;
+		return Start(new AnimateRotation(), sub, mode, false, Vector3.zero, dest, interp, dur, delay, startDel, endDel);
 	}
 
 	public static AnimateRotation Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
-		AnimateRotation anim = new AnimateRotation();
-		anim.from = start;
-		anim.hasFrom = true;
-		anim.value = dest;
-		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
-		return anim;
+		return Start(new AnimateRotation(), sub, mode, true, start, dest, interp, dur, delay, startDel, endDel);
 	}
 
 	protected override Vector3 GetValue()

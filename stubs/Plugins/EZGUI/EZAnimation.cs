@@ -61,6 +61,16 @@ public abstract class EZAnimation
 		get { return subject; }
 	}
 
+	// Starts a vector animation from the object's value (or from START when hasStart) to, or by, DEST.
+	protected static T Start<T>(T anim, GameObject sub, ANIM_MODE mode, bool hasStart, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel, CompletionDelegate endDel) where T : EZAnimation
+	{
+		anim.from = start;
+		anim.hasFrom = hasStart;
+		anim.value = dest;
+		anim.Run(sub, mode, interp, dur, delay, startDel, endDel);
+		return anim;
+	}
+
 	protected void Run(GameObject sub, ANIM_MODE animMode, Interpolator interp, float dur, float startDelay, CompletionDelegate startDel, CompletionDelegate endDel)
 	{
 		subject = sub;
