@@ -46,11 +46,17 @@ public class PayGateTests : GameTest
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
-	// A device that played more than the trial's 10 minutes: Start asks to pay and loads nothing.
+	// A device that played more than the trial's 10 minutes: an exit (back key) keeps the play time, and at the next
+	// launch Start asks to pay and loads nothing.
 	[Fact]
-	public void SpentTrialAsksAtStartAndNothingLoads()
+	public void SpentTrialIsKeptByExitAndStartAsksAndNothingLoads()
 	{
-		GameTestRun.Boot(GameTestRun.Played(600001));
+		string folder = GameTestRun.Played(600001);
+		GameTestRun.Boot(folder);
+		GameTestRun.Do("wait 0.5", "key Escape", "wait 0.1");
+		Assert.True(Host.QuitRequested);
+		Assert.Equal("600001", PlayerPrefs.GetString("TotalPlayTime", "0"));
+		GameTestRun.Boot(folder);
 		string log = GameTestRun.Do("call MainMenuController StartGame", "wait 2");
 		Assert.Contains(PAY_ASKED, log);
 		Assert.DoesNotContain("New Game", log);

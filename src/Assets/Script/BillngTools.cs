@@ -97,7 +97,7 @@ public class BillngTools {
 	}
 	
 	public static void saveTotalPlayTime() {
-		PlayerPrefs.SetString(TOTAL_PLAY_TIME,string.Empty+(TotalPlayTime<0?0:TotalPlayTime));
+		PlayerPrefs.SetString(TOTAL_PLAY_TIME,string.Empty+getTotalPlayTime());
 	}
 	
 	public static bool isMusicEnable(){
