@@ -46,6 +46,15 @@ public static class Program
 		case "swipe":
 			Touches(new Vector2(Number(args[0]), Number(args[1])), new Vector2(Number(args[2]), Number(args[3])), 0.15f);
 			break;
+		case "down":
+			Down(new Vector2(Number(args[0]), Number(args[1])));
+			break;
+		case "move":
+			Move(new Vector2(Number(args[0]), Number(args[1])), 0.15f);
+			break;
+		case "up":
+			Up();
+			break;
 		case "press": {
 			// PATH [S]: a tap, or a finger held S seconds on the control before it is lifted.
 			float seconds = 0f;
@@ -108,6 +117,11 @@ public static class Program
 			}
 			break;
 		}
+		case "pause":
+		case "resume":
+			Host.Pause(words[0] == "pause");
+			Host.Step();
+			break;
 		case "quit":
 			Host.Quit();
 			return false;
@@ -131,9 +145,27 @@ public static class Program
 	// A finger put down at FROM, moved to TO and lifted after SECONDS (at least one frame down).
 	static void Touches(Vector2 from, Vector2 to, float seconds)
 	{
-		int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
-		Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
+		Down(from);
+		Move(to, seconds);
+		Up();
+	}
+
+	// The finger put down; it stays down, other commands between, until it is lifted.
+	static void Down(Vector2 at)
+	{
+		Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
 		Host.Step();
+	}
+
+	// The finger down moved to TO in SECONDS (at least one frame); false when no finger is down.
+	static bool Move(Vector2 to, float seconds)
+	{
+		if (Input.touchCount == 0) {
+			Console.WriteLine("no finger down");
+			return false;
+		}
+		Vector2 from = Input.GetTouch(0).position;
+		int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
 		Vector2 last = from;
 		for (int i = 1; i <= frames; i++) {
 			Vector2 position = Vector2.Lerp(from, to, (float)i / frames);
@@ -142,9 +174,17 @@ public static class Program
 			last = position;
 			Host.Step();
 		}
-		Input.SetTouches(new Touch { fingerId = 0, position = to, phase = TouchPhase.Ended });
+		return true;
+	}
+
+	static void Up()
+	{
+		if (Input.touchCount == 0) {
+			Console.WriteLine("no finger down");
+			return;
+		}
+		Input.SetTouches(new Touch { fingerId = 0, position = Input.GetTouch(0).position, phase = TouchPhase.Ended });
 		Host.Step();
-		Input.SetTouches();
 	}
 
 	static float Number(string text)

@@ -75,6 +75,7 @@ public static class Scenes
 		gameController.sponsorPayScript = game.GetComponent<SponsorPayScript>();
 		gameController.foregroundController = play.GetComponent<ForegroundController>();
 		gameController.foregroundController.brightLight = Root(roots, "BrightLight", typeof(tk2dSprite)); // the flash of ResetWeaponsAndBoss
+		gameController.foregroundController.blackCircle = Root(roots, "BlackCircle", typeof(tk2dSprite)); // the fade of a dramatic kill
 		gameController.hud = hud.GetComponent<HUD>();
 
 		GameObject background = Root(roots, "Background", typeof(tk2dSprite));

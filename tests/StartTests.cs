@@ -85,9 +85,10 @@ public class StartTests
 		Assert.Contains("OpenURL: http://g.10086.cn/e/action/middle", GameTestRun.Do("wait 0.5", "call MainMenuController OpenMoreGame"));
 	}
 
-	// J07: nothing is saved at start; the autosave writes after 180 s of play, quitting writes the next file.
+	// J07: nothing is saved at start; the autosave writes after 180 s of play; quitting saves, then the scene's end
+	// (HUD.OnDestroy) leaves the unpaid trial's save locked: weapons but Thumbtack and bosses but Joe not owned.
 	[Fact]
-	public void AutosaveAfter180SecondsAndSaveOnQuit()
+	public void AutosaveAfter180SecondsAndQuitLeavesALockedSave()
 	{
 		string folder = Play();
 		string first = Path.Combine(folder, "KICK_THE_BOSS_SAVE_1.bin");
@@ -96,9 +97,12 @@ public class StartTests
 		Assert.True(File.Exists(first));
 		GameTestRun.Do("quit");
 		SaveFile save = GameTestRun.NewestSave();
-		Assert.Equal(2, save.saveCount);
+		Assert.Equal(3, save.saveCount);
 		Assert.Equal(500f, save.coins);
-		Assert.True(File.Exists(Path.Combine(folder, "KICK_THE_BOSS_SAVE_2.bin")));
+		Assert.Equal(-1, save.weaponLevels[(int)WeaponType.Chainsaw]);
+		Assert.Equal(0, save.weaponLevels[(int)WeaponType.Thumbtack]);
+		Assert.Equal(0, save.storePurchaseCount[(int)StoreItem.BossDavid]);
+		Assert.Equal(1, save.storePurchaseCount[(int)StoreItem.BossJoe]);
 	}
 
 	// J08: back to the main menu asks first (Escape cancels); Go saves, adds the play time and loads level 0.

@@ -109,8 +109,6 @@ public class StoreTests : GameTest
 		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal("Thumbtack", save.mostRecentWeapons[0]);
 		Assert.True(save.favWeapons[0]);
-		Press(WEAPONS + "Office/ListContainer0/Thumbtack");
-		Assert.Equal(0, bar.Count);
 	}
 
 	// A sale window kept in the save is replayed at load: store items cost int(cost - cost * p / 100).

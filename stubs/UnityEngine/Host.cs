@@ -13,8 +13,9 @@ namespace UnityEngine
 		/// <summary>Set by the start: builds level n (the scene objects and their references).</summary>
 		public static Action<int> LevelBuilder;
 
-		/// <summary>Set by Application.Quit.</summary>
+		/// <summary>Set by Application.Quit (the quit is done at the end of the frame) and by Quit.</summary>
 		public static bool QuitRequested;
+		static bool quitDone;
 
 		static string resourcesFolder;
 		static string dataFolder;
@@ -81,6 +82,7 @@ namespace UnityEngine
 			pendingLevel = -1;
 			pendingOperation = null;
 			QuitRequested = false;
+			quitDone = false;
 			Time.Reset();
 			PlayerPrefs.Reload();
 			Resources.ClearCache();
@@ -118,6 +120,7 @@ namespace UnityEngine
 			if (pendingLevel >= 0 && (pendingOperation == null || Time.frames > pendingOperation.startFrame))
 				LoadLevelNow();
 			Input.EndFrame();
+			if (QuitRequested) Quit();
 		}
 
 		/// <summary>Steps frames for that many seconds (60 frames a second).</summary>
@@ -150,8 +153,16 @@ namespace UnityEngine
 		/// <summary>The scene object at a name or root-relative path, or null: the start's lookup, which makes up nothing.</summary>
 		public static GameObject Find(string path) { return GameObject.Find(path, false); }
 
-		/// <summary>OnApplicationQuit to every script.</summary>
-		public static void Quit() { MessageAll("OnApplicationQuit", null); }
+		/// <summary>The app ends as Unity ends it: OnApplicationQuit to every script, then every object is destroyed.</summary>
+		public static void Quit()
+		{
+			if (quitDone) return;
+			quitDone = QuitRequested = true;
+			MessageAll("OnApplicationQuit", null);
+			foreach (GameObject go in SceneObjects)
+				if (go.transform.parent == null) DestroyNow(go);
+			ProcessDestroys();
+		}
 
 		/// <summary>OnApplicationPause(paused) to every script.</summary>
 		public static void Pause(bool paused) { MessageAll("OnApplicationPause", paused); }

@@ -56,9 +56,15 @@ namespace UnityEngine
 		}
 
 		// Called by the core at the end of every frame.
+		// A finger not lifted stays down where it is, Stationary, in the next frame.
 		internal static void EndFrame()
 		{
-			current = new Touch[0];
+			current = System.Array.FindAll(current, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
+			for (int i = 0; i < current.Length; i++)
+			{
+				current[i].phase = TouchPhase.Stationary;
+				current[i].deltaPosition = Vector2.zero;
+			}
 			keysUp = keysDown;
 			keysDown = new HashSet<string>();
 			mouseDown = false;

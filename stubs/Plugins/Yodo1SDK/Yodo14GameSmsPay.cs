@@ -34,12 +34,13 @@ namespace Yodo1SDK
 			payCallback = callback;
 		}
 
-		// There is no payment service: every payment fails. The answer goes to the registered callback
-		// as "<Result>|<product>", e.g. "Failed|product_pay_gate".
+		// There is no payment service: every payment fails, but for a product a test marked paid. The answer goes to
+		// the registered callback as "<Result>|<product>", e.g. "Failed|product_pay_gate".
 		public static void Pay(string product)
 		{
-			Debug.Log("Yodo1: Pay " + product + " -> Failed (no payment service)");
-			Yodo1Callback.Deliver(payObject, payCallback, PayCallbackParams.Result.Failed + "|" + product);
+			PayCallbackParams.Result result = IsPaid(product) ? PayCallbackParams.Result.Succeed : PayCallbackParams.Result.Failed;
+			Debug.Log("Yodo1: Pay " + product + " -> " + result);
+			Yodo1Callback.Deliver(payObject, payCallback, result + "|" + product);
 		}
 
 		public class PayCallbackParams
