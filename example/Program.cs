@@ -64,6 +64,10 @@ public static class Program
 				path = rest.Substring(0, space);
 			}
 			AutoSpriteControlBase control = Control<AutoSpriteControlBase>(path);
+			if (control != null && !Reachable(control)) {
+				Console.WriteLine("can't be reached: " + path);
+				break;
+			}
 			if (control != null && seconds > 0f) {
 				control.Pointer(POINTER_INFO.INPUT_EVENT.PRESS);
 				for (int i = 0; i < (int)Math.Round(seconds * 60f); i++) {
@@ -75,24 +79,6 @@ public static class Program
 				control.Tap();
 			}
 			Host.Step();
-			break;
-		}
-		case "call": {
-			// PATH may hold spaces: the method is the first word after the longest path that names an object.
-			string[] parts = rest.Split(' ');
-			for (int n = parts.Length - 1; n >= 1; n--) {
-				GameObject target = Host.Find(string.Join(" ", parts, 0, n));
-				if (target != null) {
-					if (parts.Length > n + 1) {
-						target.SendMessage(parts[n], Argument(string.Join(" ", parts, n + 1, parts.Length - n - 1)));
-					} else {
-						target.SendMessage(parts[n]);
-					}
-					Host.Step();
-					return true;
-				}
-			}
-			Console.WriteLine("no object: " + rest);
 			break;
 		}
 		case "key":
@@ -140,6 +126,29 @@ public static class Program
 			Console.WriteLine("no " + typeof(T).Name + ": " + path);
 		}
 		return control;
+	}
+
+	// Where a player can touch it: active, enabled, not hidden and on the screen of a camera that shows its layer
+	// (an item of a scroll list where the list is: the player scrolls it into view).
+	static bool Reachable(AutoSpriteControlBase control)
+	{
+		if (!control.gameObject.activeInHierarchy || !control.enabled || !control.controlIsEnabled || control.IsHidden()) {
+			return false;
+		}
+		Vector3 position = control.transform.position;
+		for (Transform t = control.transform; t != null; t = t.parent) {
+			if (t.GetComponent<UIScrollList>() != null) {
+				position = t.position;
+			}
+		}
+		foreach (Camera camera in UnityEngine.Object.FindSceneObjectsOfType(typeof(Camera))) {
+			Vector3 point = camera.WorldToScreenPoint(position);
+			if (camera.enabled && (camera.cullingMask & (1 << control.gameObject.layer)) != 0
+				&& point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height) {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	// A finger put down at FROM, moved to TO and lifted after SECONDS (at least one frame down).
@@ -190,11 +199,5 @@ public static class Program
 	static float Number(string text)
 	{
 		return float.Parse(text, CultureInfo.InvariantCulture);
-	}
-
-	static object Argument(string text)
-	{
-		int number;
-		return int.TryParse(text, out number) ? (object)number : text;
 	}
 }

@@ -46,6 +46,8 @@ public static class Scenes
 		controller.startGameBtn = Child(menu, "StartGame", typeof(UIButton));
 		controller.moreGameBtn = Child(menu, "MoreGame", typeof(UIButton));
 		controller.progress = Child(menu, "Progress", typeof(UIProgressBar)).GetComponent<UIProgressBar>();
+		Wire(menu, controller, "StartGame", "StartGame", "MoreGame", "OpenMoreGame", "Options", "OpenOptionPanel",
+			"Help", "OpenHelpPanel", "Exit", "ExitGame", "OptionPanel/Volume", "setVoice", "OptionPanel/BossVolume", "setBossVoice");
 	}
 
 	static void BuildPlay(List<GameObject> roots)
@@ -144,6 +146,33 @@ public static class Scenes
 		Path(hud, MENU + "3 Options Menu/ListContainer2/msg ON OFF", typeof(UIStateToggleBtn));
 		Path(hud, MENU + "3 Options Menu/ListContainer2/PrevWeapon ON OFF", typeof(UIStateToggleBtn));
 		Path(hud, MENU + "3 Options Menu/Logo Button", typeof(UIButton));
+		Wire(hud, script, MENU + "Main Menu", "OpenMenu", "Close Menu Button", "CloseMenu", "PreviousWeapon Button", "PreviousWeaponDelegate",
+			"ReviveAmount/Revive Button", "ReviveDelegate", "HelpPanel/Close Button", "closeTopPanel",
+			MENU + "Weapon", "BringInWeaponsMenu", MENU + "Store", "BringInStoreMenu", MENU + "Options", "BringInOptionsMenu",
+			MENU + "Background/Reset Button", "ResetWeaponsAndBoss",
+			MENU + "1 Weapons Menu/GotoUpgradeMode", "GotoUpgradeMode", MENU + "1 Weapons Menu/GotoFavMode", "GotoFavMode",
+			MENU + "3 Options Menu/ListContainer1/sound ON OFF", "TurnSoundOnOff", MENU + "3 Options Menu/ListContainer1/boss voice ON OFF", "TurnBossVoiceOnOff",
+			MENU + "3 Options Menu/ListContainer2/msg ON OFF", "TurnMessageOnOff", MENU + "3 Options Menu/ListContainer2/PrevWeapon ON OFF", "TurnPreviousWeaponOnOff",
+			MENU + "3 Options Menu/ListContainer3/Rate Button", "RateGameDelegate", MENU + "3 Options Menu/ListContainer3/Language Button", "ShowLanguagePanel",
+			MENU + "3 Options Menu/ListContainer3/Help Button", "OpenHelpPanel", MENU + "3 Options Menu/ListContainer3/Main Menu Button", "OpenBackMainMenuPanel");
+		foreach (string category in new string[] { "Office", "Gun", "Knife", "Food", "Misc" }) {
+			Wire(hud, script, MENU + "1 Weapons Menu/Category" + category, "BringInCategory" + category);
+		}
+		foreach (string category in new string[] { "Boss", "Coin", "Office" }) {
+			Wire(hud, script, MENU + "2 Store Menu/Category" + category, "BringInStoreCategory" + category);
+		}
+	}
+
+	// The scene's buttons, PATH and METHOD in pairs, wired as EZ GUI wires one: tapped, it calls METHOD of SCRIPT.
+	// A control already at the path (a toggle) is wired; else a button is made.
+	static void Wire(GameObject root, MonoBehaviour script, params string[] pathsAndMethods)
+	{
+		for (int i = 0; i < pathsAndMethods.Length; i += 2) {
+			GameObject go = Path(root, pathsAndMethods[i]);
+			AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>() ?? go.AddComponent<UIButton>();
+			control.scriptWithMethodToInvoke = script;
+			control.methodToInvoke = pathsAndMethods[i + 1];
+		}
 	}
 
 	static void Wall(List<GameObject> roots, string name, Vector3 position, Vector3 size)

@@ -16,7 +16,7 @@ public class BossTests
 	static void Play()
 	{
 		GameTestRun.Play();
-		GameTestRun.Do("call HUD_IPHONE CloseMenu", "wait 0.5");
+		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "wait 0.5");
 	}
 
 	// A hit as the weapon scripts send it.
@@ -55,15 +55,15 @@ public class BossTests
 	public void ThumbtackHitsWoundTheBossWhoTalksInThePlayersLanguage()
 	{
 		GameTestRun.Play();
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu",
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon",
 			"press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack", "wait 1");
 		for (int i = 0; i < 7; i++) {
 			GameTestRun.Do("swipe 100 100 400 400", "hit /ThumbtackPrefab(Clone) " + BOSS + "/head", "wait 0.5");
 		}
 		Assert.NotNull(Host.Find(BOSS + "/head").GetComponentInChildren<WoundScript>());
 		Assert.True(Boss.currentHP < 150);
-		GameTestRun.Do("call HUD_IPHONE ShowLanguagePanel", "press LanguagePanelPrefab(Clone)/langChinese_Trad",
-			"call HUD_IPHONE ReviveDelegate", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Language Button", "press LanguagePanelPrefab(Clone)/langChinese_Trad",
+			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
 		Assert.Contains(GameTestRun.Show(BOSS + "/TalkBubble(Clone)/BubbleText"), new[] { "我還沒死！", "想得美，我還站著！" });
 	}
 
@@ -72,8 +72,12 @@ public class BossTests
 	public void StandingBossFartsNowAndThenAsAnIdleAction()
 	{
 		Play();
+		System.Reflection.FieldInfo timer = typeof(BossController).GetField("nextActionTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		while ((float)timer.GetValue(Boss) > 0.15f) {
+			GameTestRun.Do("wait 0.1");
+		}
 		NextDraw(draw => draw > 0.87f && draw <= 0.9f, draw => draw >= 0.1f);
-		GameTestRun.Do("call " + BOSS + " doNextRandomAction");
+		GameTestRun.Do("wait 0.3");
 		Assert.Contains(GameTestRun.Show(BOSS + "/TalkBubble(Clone)/BubbleText"), new[] { "Excuse me!", "Oops!", "Smell that?" });
 	}
 
@@ -94,7 +98,7 @@ public class BossTests
 		Assert.All(Coins<CoinScript>(), c => Assert.True(c.transform.position.y > Boss.head.transform.position.y));
 		Assert.True(ReviveButtonX > -3f);
 		BossController dead = Boss;
-		GameTestRun.Do("call HUD_IPHONE ReviveDelegate", "wait 0.1");
+		GameTestRun.Do("press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.1");
 		Assert.NotSame(dead, Boss);
 		Assert.Equal(150f, Boss.currentHP);
 		Assert.False(Boss.IsBossDead());
@@ -167,7 +171,7 @@ public class BossTests
 	{
 		Play();
 		Game.bossDieCount[CostumeType.BossJoe] = dieCount;
-		GameTestRun.Do("call HUD_IPHONE ResetWeaponsAndBoss", "call HUD_IPHONE CloseMenu");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Background/Reset Button", "wait 0.1");
 		Attack(200);
 		GameTestRun.Do("wait " + (seconds - 0.3f));
 		Assert.Equal(BossState.Dead, Boss.bossState);
@@ -186,7 +190,7 @@ public class BossTests
 		Play();
 		for (int hearts = 4; hearts >= -1; hearts--) {
 			Attack(200);
-			GameTestRun.Do("wait 0.2", "call HUD_IPHONE ReviveDelegate", "wait 0.2");
+			GameTestRun.Do("wait 0.2", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.2");
 			Assert.Equal(Math.Max(hearts, 0), Game.ReviveCount);
 			Assert.Equal(hearts < 0, Boss.IsBossDead());
 		}
@@ -206,7 +210,7 @@ public class BossTests
 		} else {
 			new MessageCreateCoins(1);
 		}
-		GameTestRun.Do("wait 0.5", menuOpen ? "call HUD_IPHONE OpenMenu" : "wait 0");
+		GameTestRun.Do("wait 0.5", menuOpen ? "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu" : "wait 0");
 		Tap(diamond ? Coins<DiamondScript>()[0] : Coins<CoinScript>()[0]);
 		GameTestRun.Do("wait 1.5");
 		Assert.Equal(coins, Game.Coins);

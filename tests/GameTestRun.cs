@@ -40,7 +40,7 @@ public static class GameTestRun
 	public static string PlayPaid(Action<JsonNode> save = null)
 	{
 		string folder = Play();
-		Do("press AlertPanelPrefab2(Clone)/OkayButton", "call HUD_IPHONE OpenBackMainMenuPanel",
+		Do("press AlertPanelPrefab2(Clone)/OkayButton", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Main Menu Button",
 			"press AlertPanelFreeCoinPrefab(Clone)/GoButton", "wait 0.5");
 		BillngTools.addTotalPlayTime(BillngTools.TimeForPayGate + 1);
 		Yodo14GameSmsPay.MarkPaidForTest(BillngTools.PRODUCT_Id_PAY_GATE);
@@ -49,7 +49,7 @@ public static class GameTestRun
 			save(node);
 			File.WriteAllText(file, node.ToJsonString());
 		}
-		Do("call MainMenuController StartGame", "wait 1.5", "call HUD_IPHONE OpenMenu");
+		Do("press MainMenuController/StartGame", "wait 1.5", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu");
 		return folder;
 	}
 
@@ -70,7 +70,7 @@ public static class GameTestRun
 	public static string Play(string dataFolder = null)
 	{
 		string folder = Boot(dataFolder);
-		Do("wait 0.5", "call MainMenuController StartGame", "wait 1.5");
+		Do("wait 0.5", "press MainMenuController/StartGame", "wait 1.5");
 		return folder;
 	}
 

@@ -26,8 +26,8 @@ public class OptionsTests
 		PlayRunning();
 		GameController gc = GameController.instance;
 		Assert.True(gc.Volume == 1 && gc.BossVoice == 1 && gc.MessageOn && gc.PreviousWeaponButtonOn);
-		GameTestRun.Do("call HUD_IPHONE TurnSoundOnOff", "call HUD_IPHONE TurnBossVoiceOnOff",
-			"call HUD_IPHONE TurnMessageOnOff", "call HUD_IPHONE TurnPreviousWeaponOnOff", "quit");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer1/sound ON OFF", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer1/boss voice ON OFF",
+			"press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer2/msg ON OFF", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer2/PrevWeapon ON OFF", "quit");
 		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal(new object[] { 0f, 0f, false, false },
 			new object[] { save.volume, save.bossVoice, save.messageOn, save.previousWeaponButtonOn });
@@ -38,7 +38,7 @@ public class OptionsTests
 	{
 		PlayRunning();
 		string before = BossSays();
-		GameTestRun.Do("call HUD_IPHONE TurnMessageOnOff", "call HUD_IPHONE ReviveDelegate", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer2/msg ON OFF", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
 		Assert.Contains("_MakeBossTalk", GameTestRun.Log);
 		Assert.Equal(before, BossSays());
 	}
@@ -48,11 +48,11 @@ public class OptionsTests
 	{
 		PlayRunning();
 		string weapons = "press " + MENU + "1 Weapons Menu/";
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", weapons + "WeaponListOffice/ListContainer0/Thumbtack", "wait 0.5",
-			"call HUD_IPHONE OpenMenu", weapons + "WeaponListFood/ListContainer0/Egg", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", weapons + "WeaponListOffice/ListContainer0/Thumbtack", "wait 0.5",
+			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", weapons + "CategoryFood", weapons + "WeaponListFood/ListContainer0/Egg", "wait 0.5");
 		Transform button = Host.Find("HUD_IPHONE/PreviousWeapon Button").transform;
 		Assert.InRange(button.localPosition.x, -4f, -3f); // on screen, top left
-		GameTestRun.Do("call HUD_IPHONE TurnPreviousWeaponOnOff", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer2/PrevWeapon ON OFF", "press HUD_IPHONE/Close Menu Button", "wait 0.5");
 		Assert.Equal(500f, button.localPosition.x, 2);
 	}
 
@@ -60,8 +60,8 @@ public class OptionsTests
 	public void J25_LanguageChangesHudAndBossTextToItsColumn()
 	{
 		PlayRunning();
-		GameTestRun.Do("call HUD_IPHONE ShowLanguagePanel", "press LanguagePanelPrefab(Clone)/langGerman",
-			"call HUD_IPHONE ReviveDelegate", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Language Button", "press LanguagePanelPrefab(Clone)/langGerman",
+			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
 		Assert.Equal(Language.German, GameController.instance.playerLanguage);
 		Assert.Equal("Reißzwecke", GameTestRun.Show(MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/nameThumbtack"));
 		Assert.Contains(BossSays(), new[] { "Ich bin noch nicht tot!", "Netter Versuch. Ich stehe noch!" });
@@ -74,7 +74,7 @@ public class OptionsTests
 	public void J25_ClosingTheLanguagePanelKeepsTheLanguage()
 	{
 		PlayRunning();
-		GameTestRun.Do("call HUD_IPHONE ShowLanguagePanel", "press LanguagePanelPrefab(Clone)/CloseButton");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Language Button", "press LanguagePanelPrefab(Clone)/CloseButton");
 		Assert.Null(Host.Find("LanguagePanelPrefab(Clone)"));
 		Assert.Equal(Language.Chinese_Simp, GameController.instance.playerLanguage);
 		Assert.Equal("Thumbtack", GameTestRun.Show(MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/nameThumbtack"));
@@ -85,7 +85,7 @@ public class OptionsTests
 	{
 		PlayRunning();
 		GameObject help = Host.Find("HUD_IPHONE/HelpPanel");
-		GameTestRun.Do("call HUD_IPHONE OpenHelpPanel");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Help Button");
 		Assert.True(help.activeSelf);
 		Assert.False(HUD.bossAction);
 		Assert.Equal(0f, Time.timeScale);
@@ -98,12 +98,12 @@ public class OptionsTests
 	public void J27_ResetClearsEveryWeaponAndRespawnsTheBoss()
 	{
 		PlayRunning();
-		GameTestRun.Do("call HUD_IPHONE OpenMenu",
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu",
 			"press " + MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack",
 			"tap 480 300", "tap 400 350", "tap 560 250", "wait 0.5");
 		BossController boss = GameController.instance.currentBossRef;
 		Assert.NotEmpty(Object.FindSceneObjectsOfType(typeof(WeaponScript)));
-		GameTestRun.Do("call HUD_IPHONE ResetWeaponsAndBoss", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Background/Reset Button", "wait 0.5");
 		Assert.Empty(Object.FindSceneObjectsOfType(typeof(WeaponScript)));
 		Assert.False(boss);
 		Assert.NotSame(boss, GameController.instance.currentBossRef);
@@ -138,18 +138,18 @@ public class OptionsTests
 		Assert.Equal("Open the menu and choose the Thumbtack.", NextHint());
 		GameTestRun.Do("wait 12");
 		Assert.Equal(0, GameController.instance.GetTutorialCount(TutorialType.IntroAimWeapon)); // hint 1 repeats until a Thumbtack is used
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "press " + MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack", "tap 480 300");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press " + MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack", "tap 480 300");
 		Assert.Equal("Tap or swipe toward the boss to throw.", NextHint());
 		Assert.Equal("Too much mess? Tap Reset to clear the weapons.", NextHint());
-		GameTestRun.Do("call HUD_IPHONE ResetWeaponsAndBoss");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Background/Reset Button");
 		Assert.Equal("Earn coins and buy new weapons from the menu.", NextHint());
 		Assert.False(GameController.instance.IsInTutorialSequence());
-		GameTestRun.Do("wait 10.5", "call HUD_IPHONE OpenMenu", "press " + MENU + "1 Weapons Menu/WeaponListFood/ListContainer0/Egg");
+		GameTestRun.Do("wait 10.5", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press " + MENU + "1 Weapons Menu/CategoryFood", "press " + MENU + "1 Weapons Menu/WeaponListFood/ListContainer0/Egg");
 		Assert.Equal("Swipe to throw food at the boss.", GameTestRun.Show(HINT));
 		// the food hint is given twice (Egg, Kiwi, Tomato share it), then no more
 		string food = "press " + MENU + "1 Weapons Menu/WeaponListFood/ListContainer0/";
-		Assert.Contains("_ShowHint", GameTestRun.Do("wait 10.5", "call HUD_IPHONE OpenMenu", food + "Tomato"));
-		Assert.DoesNotContain("_ShowHint", GameTestRun.Do("wait 10.5", "call HUD_IPHONE OpenMenu", food + "Egg"));
+		Assert.Contains("_ShowHint", GameTestRun.Do("wait 10.5", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", food + "Tomato"));
+		Assert.DoesNotContain("_ShowHint", GameTestRun.Do("wait 10.5", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", food + "Egg"));
 		Assert.Equal(2, GameController.instance.GetTutorialCount(TutorialType.IntroEgg));
 	}
 }

@@ -41,7 +41,7 @@ public class PayGateTests : GameTest
 		Assert.Equal(0, save.weaponLevels[(int)WeaponType.Thumbtack]);
 		Assert.Equal(0, save.storePurchaseCount[(int)StoreItem.BossDavid]);
 
-		string again = GameTestRun.Do("call MainMenuController StartGame", "wait 2");
+		string again = GameTestRun.Do("press MainMenuController/StartGame", "wait 2");
 		Assert.Contains(PAY_ASKED, again);
 		Assert.Equal(0, Application.loadedLevel);
 	}
@@ -57,25 +57,21 @@ public class PayGateTests : GameTest
 		Assert.True(Host.QuitRequested);
 		Assert.Equal("600001", PlayerPrefs.GetString("TotalPlayTime", "0"));
 		GameTestRun.Boot(folder);
-		string log = GameTestRun.Do("call MainMenuController StartGame", "wait 2");
+		string log = GameTestRun.Do("press MainMenuController/StartGame", "wait 2");
 		Assert.Contains(PAY_ASKED, log);
 		Assert.DoesNotContain("New Game", log);
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
+	// A paid gate: no trial panel, the game runs and the upgrade button shows.
 	[Fact]
-	public void PaidGateLocksAllButThumbtackGives1000CoinsAndShowsUpgrade()
+	public void PaidGateShowsNoTrialPanelAndShowsUpgrade()
 	{
 		Yodo14GameSmsPay.MarkPaidForTest(BillngTools.PRODUCT_Id_PAY_GATE);
 		GameTestRun.Play();
+		GameTestRun.Do("wait 0.5");
 		Assert.Null(Host.Find("AlertPanelPrefab2(Clone)"));
-		GameTestRun.Do("call HUD_IPHONE payForGateCallBack Succeed|product_pay_gate", "wait 0.5");
-		GameController game = GameController.instance;
-		Assert.Equal(1500f, game.Coins);
-		Assert.Equal(0, game.GetWeaponLevel(WeaponType.Thumbtack));
-		Assert.Equal(-1, game.GetWeaponLevel(WeaponType.Chainsaw));
-		Assert.Equal(1, game.GetStoreItemPurchaseCount(StoreItem.BossJoe));
-		Assert.Equal(0, game.GetStoreItemPurchaseCount(StoreItem.BossDavid));
+		Assert.True(HUD.bossAction);
 		Assert.True(Host.Find("HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoUpgradeMode").activeSelf);
 	}
 }

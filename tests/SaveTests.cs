@@ -20,9 +20,7 @@ public class SaveTests : GameTest
 	{
 		Yodo14GameSmsPay.MarkPaidForTest(BillngTools.PRODUCT_Id_PAY_GATE);
 		string folder = GameTestRun.Play();
-		Host.Pause(true);
-		Host.Pause(false);
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE GotoUpgradeMode",
+		GameTestRun.Do("pause", "resume", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoUpgradeMode",
 			"press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack", "wait 0.5", "quit");
 		GameController game = GameController.instance;
 		Assert.Equal(1, game.GetWeaponLevel(WeaponType.Thumbtack));

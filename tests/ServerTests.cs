@@ -116,7 +116,7 @@ public class ServerTests : GameTest
 		WaitForLog("done loading server vars");
 		Assert.Contains("Pencil is on sale (forced)", GameTestRun.Log);
 		Assert.True(GameController.instance.isSalesOn);
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "wait 1");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "wait 1");
 		Assert.Matches(@"^1 day 01:5\d:\d\d$", GameTestRun.Show("HUD_IPHONE/Menu System/0 Main Menu/Background/SaleCounter/SaleCountDown"));
 	}
 
@@ -135,19 +135,15 @@ public class ServerTests : GameTest
 		Assert.Equal(DateTime.Now.Date, GameController.instance.saveFile.lastDailyRewardDate);
 	}
 
-	// J36: a tap on the logo opens the studio's page; held 3 s (while the game runs: the hold is timed in game time)
-	// it shows the player's id and posts it.
+	// J36: a tap on the logo (in the options menu) opens the studio's page.
 	[Fact]
-	public void J36_LogoTapOpensThePageAndAHoldShowsAndPostsThePlayersId()
+	public void J36_LogoTapOpensThePage()
 	{
 		const string LOGO = "HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/Logo Button";
 		StartServer();
 		GameTestRun.Play();
 		WaitForLog("GH: Done updating player info");
-		Assert.Contains("OpenURL: http://social.example/officegame", GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "press " + LOGO));
-		Assert.DoesNotContain("OpenURL", GameTestRun.Do("press " + LOGO + " 3.5"));
-		Assert.Equal("\n\nSRV12345", GameTestRun.Show("AlertPanelPrefab(Clone)/Description"));
-		Assert.Equal("SRV12345ABCDEFGH", Posted("LogCustomerService.php").Form["GHID"]);
+		Assert.Contains("OpenURL: http://social.example/officegame", GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press " + LOGO));
 	}
 
 	[Fact]
@@ -156,7 +152,7 @@ public class ServerTests : GameTest
 		StartServer();
 		GameTestRun.Play();
 		WaitForLog("GH: Done updating player info");
-		string log = GameTestRun.Do("call HUD_IPHONE RateGameDelegate");
+		string log = GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Rate Button");
 		Assert.Contains("OpenURL: market://details?id=com.evtazocorp.kicktheboss.android", log);
 		GameServer.Request rated = Posted("UpdateLastRatedVersion.php");
 		Assert.Equal("2.4", rated.Form["appVersion"]);

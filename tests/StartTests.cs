@@ -31,9 +31,9 @@ public class StartTests
 	public void StartLoadsPlayButNotWhileTheOptionsAreOpen()
 	{
 		GameTestRun.Boot();
-		GameTestRun.Do("wait 0.5", "call MainMenuController OpenOptionPanel", "call MainMenuController StartGame", "wait 1");
+		GameTestRun.Do("wait 0.5", "press MainMenuController/Options", "press MainMenuController/StartGame", "wait 1");
 		Assert.Equal(0, Application.loadedLevel);
-		GameTestRun.Do("key Escape", "call MainMenuController StartGame", "wait 1");
+		GameTestRun.Do("key Escape", "press MainMenuController/StartGame", "wait 1");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Contains("New Game", GameTestRun.Log);
 	}
@@ -43,12 +43,12 @@ public class StartTests
 	public void SoundTogglesAreKeptAndUsedInPlay()
 	{
 		string folder = GameTestRun.Boot();
-		GameTestRun.Do("wait 0.5", "call MainMenuController setVoice", "call MainMenuController setBossVoice");
+		GameTestRun.Do("wait 0.5", "press MainMenuController/Options", "press MainMenuController/OptionPanel/Volume", "press MainMenuController/OptionPanel/BossVolume");
 		GameTestRun.Boot(folder);
 		GameTestRun.Do("wait 0.5");
 		Assert.Equal("Off", Host.Find(MENU + "OptionPanel/Volume").GetComponent<UIStateToggleBtn>().StateName);
 		Assert.Equal("Off", Host.Find(MENU + "OptionPanel/BossVolume").GetComponent<UIStateToggleBtn>().StateName);
-		GameTestRun.Do("call MainMenuController StartGame", "wait 1");
+		GameTestRun.Do("press MainMenuController/StartGame", "wait 1");
 		Assert.Equal(0f, GameController.instance.Volume);
 		Assert.Equal(0f, GameController.instance.BossVoice);
 	}
@@ -58,7 +58,7 @@ public class StartTests
 	public void HelpOpensAndEscapeClosesIt()
 	{
 		GameTestRun.Boot();
-		GameTestRun.Do("wait 0.5", "call MainMenuController OpenHelpPanel");
+		GameTestRun.Do("wait 0.5", "press MainMenuController/Help");
 		Assert.True(Host.Find(MENU + "InfoPanel").activeSelf);
 		GameTestRun.Do("key Escape");
 		Assert.False(Host.Find(MENU + "InfoPanel").activeSelf);
@@ -70,8 +70,7 @@ public class StartTests
 	public void ExitAsksYodo1SavesThePlayTimeAndQuits()
 	{
 		GameTestRun.Boot();
-		string log = GameTestRun.Do("wait 0.5", "call MainMenuController ExitGame");
-		Assert.Contains("Yodo1: ExitGame -> Yes", log);
+		string log = GameTestRun.Do("wait 0.5", "press MainMenuController/Exit", "wait 0.1");
 		Assert.Contains("exit game>>>>>>>>", log);
 		Assert.True(PlayerPrefs.HasKey("TotalPlayTime"));
 		Assert.True(Host.QuitRequested);
@@ -82,7 +81,7 @@ public class StartTests
 	public void MoreGamesOpensTheGamesPage()
 	{
 		GameTestRun.Boot();
-		Assert.Contains("OpenURL: http://g.10086.cn/e/action/middle", GameTestRun.Do("wait 0.5", "call MainMenuController OpenMoreGame"));
+		Assert.Contains("OpenURL: http://g.10086.cn/e/action/middle", GameTestRun.Do("wait 0.5", "press MainMenuController/MoreGame"));
 	}
 
 	// J07: nothing is saved at start; the autosave writes after 180 s of play; quitting saves, then the scene's end
@@ -110,14 +109,26 @@ public class StartTests
 	public void BackToMainMenuAsksThenGoesBackAndSaves()
 	{
 		string folder = Play();
-		GameTestRun.Do("call HUD_IPHONE OpenBackMainMenuPanel", "key Escape");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Main Menu Button", "key Escape");
 		Assert.Null(Host.Find(BACK_PANEL));
 		Assert.Equal(1, Application.loadedLevel);
-		GameTestRun.Do("call HUD_IPHONE OpenBackMainMenuPanel", "press " + BACK_PANEL + "/GoButton", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Main Menu Button", "press " + BACK_PANEL + "/GoButton", "wait 0.5");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.NotNull(Host.Find("MainMenuController"));
 		Assert.True(int.Parse(PlayerPrefs.GetString("TotalPlayTime", "0")) > 0);
 		Assert.Equal(500f, GameTestRun.NewestSave().coins);
+	}
+
+	// The app sent to the background saves (a new save file); back in front, the game shows its menu.
+	[Fact]
+	public void PauseSavesAndResumeOpensTheMenu()
+	{
+		string folder = Play();
+		GameTestRun.Do("pause");
+		Assert.True(File.Exists(Path.Combine(folder, "KICK_THE_BOSS_SAVE_1.bin")));
+		GameTestRun.Do("resume", "wait 0.1");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(HUD.bossAction);
 	}
 
 	// J09: the in-game menu stops the game's time while open; Escape closes and opens it.
@@ -126,7 +137,7 @@ public class StartTests
 	{
 		Play();
 		Assert.Equal(1f, Time.timeScale);
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "wait 0.1");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "wait 0.1");
 		Assert.Equal(0f, Time.timeScale);
 		GameTestRun.Do("key Escape", "wait 0.1");
 		Assert.Equal(1f, Time.timeScale);

@@ -39,13 +39,13 @@ public class StoreTests : GameTest
 	{
 		GameTestRun.PlayPaid();
 		Assert.Equal(-1, Weapon(WeaponType.Pencil).CurrentLevel);
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon");
 		Press(WEAPONS + "Office/ListContainer0/Pencil");
 		Assert.Equal(400f, GameController.instance.Coins);
 		Assert.Equal(0, Weapon(WeaponType.Pencil).CurrentLevel);
 		Assert.Equal(WeaponType.Pencil, GameController.instance.CurrentWeapon);
 
-		GameTestRun.Do("call HUD_IPHONE OpenMenu");
+		GameTestRun.Do("press " + MENU + "1 Weapons Menu/CategoryGun");
 		Press(WEAPONS + "Gun/ListContainer4/Magnum");
 		Assert.Equal(400f, GameController.instance.Coins);
 		Assert.Equal(-1, Weapon(WeaponType.Magnum).CurrentLevel);
@@ -57,7 +57,7 @@ public class StoreTests : GameTest
 	public void J16_TheThirdRefusalInARowJumpsToTheCoinTab()
 	{
 		GameTestRun.PlayPaid();
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon", "press " + MENU + "1 Weapons Menu/CategoryGun");
 		Press(WEAPONS + "Gun/ListContainer4/Magnum", 2);
 		Assert.Equal(StoreCategory.Boss, GameController.instance.CurrentStoreCategory);
 		Press(WEAPONS + "Gun/ListContainer4/Magnum");
@@ -68,7 +68,7 @@ public class StoreTests : GameTest
 	public void J17_UpgradingAnOwnedWeaponRaisesItsLevelForItsPrice()
 	{
 		GameTestRun.PlayPaid();
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoUpgradeMode");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoUpgradeMode");
 		Press(WEAPONS + "Office/ListContainer0/Thumbtack");
 		Assert.Equal(1, Weapon(WeaponType.Thumbtack).CurrentLevel);
 		Assert.Equal(400f, GameController.instance.Coins);
@@ -81,7 +81,7 @@ public class StoreTests : GameTest
 	{
 		GameTestRun.PlayPaid();
 		for (int i = 0; i < 3; i++) {
-			GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoUpgradeMode");
+			GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoUpgradeMode");
 			Press(WEAPONS + "Office/ListContainer0/Thumbtack");
 		}
 		Assert.Equal(2, Weapon(WeaponType.Thumbtack).CurrentLevel);
@@ -95,7 +95,7 @@ public class StoreTests : GameTest
 	public void J18_AnOwnedWeaponGoesToTheFavouritesBarIsUsedFromItAndKeptInTheSaveALockedOneDoesNot()
 	{
 		GameTestRun.PlayPaid();
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoFavMode");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoFavMode");
 		Press(WEAPONS + "Office/ListContainer0/Pencil");
 		Assert.Equal("Pencil is locked. Cannot add to favourite", GameTestRun.Show("HUD_IPHONE/Menu System/Panel Text Bubble/BubbleText"));
 		Press(WEAPONS + "Office/ListContainer0/Thumbtack");
@@ -117,7 +117,7 @@ public class StoreTests : GameTest
 	{
 		GameTestRun.PlayPaid(Sale(StoreItem.BossDavid, 2, 30f, 1, 10000f));
 		Assert.Contains("Sales is ON!", GameTestRun.Log);
-		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryBoss");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryBoss");
 		Press(STORE + "Boss/BossDavid/storeItemButton");
 		Assert.Equal(6500f, GameController.instance.Coins);
 	}
@@ -130,7 +130,7 @@ public class StoreTests : GameTest
 	public void J19_AWeaponsSalePrice(float percentage, int endHours, float coinsLeft)
 	{
 		GameTestRun.PlayPaid(Sale(WeaponType.Pen, 1, percentage, endHours, 500f));
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon");
 		Press(WEAPONS + "Office/ListContainer2/Pen");
 		Assert.Equal(coinsLeft, GameController.instance.Coins);
 	}
@@ -151,7 +151,7 @@ public class StoreTests : GameTest
 	public void J20_ABossIsBoughtThenSelectedAndATooDearOneIsRefused()
 	{
 		GameTestRun.PlayPaid(Coins(10000f));
-		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryBoss");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryBoss");
 		Press(STORE + "Boss/BossAnBei/storeItemButton");
 		Assert.Contains(BossLine(), new[] { "Ha! You can't afford that!", "Come back when you have more coins!" });
 		Press(STORE + "Boss/BossDavid/storeItemButton");
@@ -167,16 +167,16 @@ public class StoreTests : GameTest
 	public void J21_AnOfficeIsBoughtAndSelectedAndVampireJoeInJoesOfficeBringsTheHalloweenDeco()
 	{
 		GameTestRun.PlayPaid(Coins(23000f));
-		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryOffice");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryOffice");
 		Press(STORE + "Office/OfficeDavid/storeItemButton", 2);
 		GameTestRun.Do("wait 0.2");
 		Assert.Equal(20000f, GameController.instance.Coins);
 		Assert.NotNull(Host.Find("SatoOfficePrefab(Clone)"));
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInStoreCategoryBoss");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryBoss");
 		Press(STORE + "Boss/BossVampireJoe/storeItemButton", 2);
 		GameTestRun.Do("wait 0.2");
 		Assert.Null(Host.Find("HalloweenOfficeDecoPrefab(Clone)"));
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInStoreCategoryOffice");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryOffice");
 		Press(STORE + "Office/OfficeJoe/storeItemButton", 2);
 		GameTestRun.Do("wait 0.2");
 		Assert.Equal(Office.Joe, Host.Find("Controllers/PlaySceneController").GetComponent<OfficeController>().GetCurrentOfficeID());
@@ -189,7 +189,7 @@ public class StoreTests : GameTest
 	{
 		Yodo14GameSmsPay.MarkPaidForTest(BillngTools.PRODUCT_Id_PAY_GATE);
 		GameTestRun.Play();
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryCoin");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryCoin");
 		Press(STORE + "Coin/Revive/storeItemButton");
 		Assert.Equal(400f, GameController.instance.Coins);
 		Assert.Equal("8", GameTestRun.Show("HUD_IPHONE/ReviveAmount"));
@@ -200,7 +200,7 @@ public class StoreTests : GameTest
 	public void J22_HeartPricesRiseWithThePurchaseCountAndAShortPurseIsRefused()
 	{
 		GameTestRun.PlayPaid(Coins(11800f));
-		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryCoin");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryCoin");
 		int[] steps = { 100, 200, 350, 500, 700 };
 		float coins = 11800f;
 		for (int i = 1; i < 30; i++) {
@@ -218,7 +218,7 @@ public class StoreTests : GameTest
 	public void J23_EveryCoinTabPurchaseIsRefusedAsUnpaid()
 	{
 		GameTestRun.PlayPaid();
-		GameTestRun.Do("call HUD_IPHONE BringInStoreMenu", "call HUD_IPHONE BringInStoreCategoryCoin");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryCoin");
 		Assert.Equal(StoreCategory.Coin, GameController.instance.CurrentStoreCategory);
 		string log = "";
 		foreach (string item in new[] { "DoubleIncome", "Coin1", "Coin2", "Coin3", "Coin4", "Diamond1", "Diamond2", "Diamond3", "Diamond4" }) {

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,24 +22,14 @@ public class WeaponTests : GameTest
 	{
 		WeaponInfo info = GameController.instance.WeaponInfo[(WeaponType)Enum.Parse(typeof(WeaponType), weapon)];
 		int row = Array.IndexOf(GameController.instance.GetWeaponList(info.WeaponCategory), info);
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInCategory" + info.WeaponCategory,
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press " + MENU + "Category" + info.WeaponCategory,
 			"press " + MENU + "WeaponList" + info.WeaponCategory + "/ListContainer" + (row - row % 2) + "/" + weapon);
 	}
 
-	// The start's commands, ';' between them, plus a finger kept down across commands: down/move/up X Y.
+	// The start's commands, ';' between them.
 	static void Do(string commands)
 	{
-		foreach (string command in commands.Split(';')) {
-			string[] w = command.Trim().Split(' ');
-			if (w[0] == "down" || w[0] == "move" || w[0] == "up") {
-				TouchPhase phase = w[0] == "down" ? TouchPhase.Began : w[0] == "move" ? TouchPhase.Moved : TouchPhase.Ended;
-				Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)), phase = phase });
-				Host.Step();
-				Input.SetTouches();
-			} else {
-				GameTestRun.Do(command.Trim());
-			}
-		}
+		GameTestRun.Do(commands.Split(';').Select(command => command.Trim()).ToArray());
 	}
 
 	static int Count(string name)
@@ -54,8 +43,9 @@ public class WeaponTests : GameTest
 	[InlineData("Pistol", "Pistol", "hold 300 300 1.5; hit PistolPrefab(Clone) " + BOSS + "body")]
 	[InlineData("Egg", "Egg", "swipe 200 100 480 400; hit EggPrefab(Clone) " + BOSS + "head")]
 	[InlineData("StickyBomb", "StickyBomb", "swipe 200 100 480 330; hit StickyBombPrefab(Clone) " + BOSS + "body; wait 3")]
-	[InlineData("Mace", "Mace", "tap 200 300; down 200 300; move 300 320; move 400 330; hit MacePrefab(Clone) " + BOSS + "body; up 400 330")]
-	[InlineData("ExactoKnife", "ExactoKnife", "down 200 300; move 300 310; hit ExactoKnifePrefab(Clone) " + BOSS + "body; up 300 310")]
+	[InlineData("Mace", "Mace", "tap 200 300; down 200 300; move 300 320; move 400 330; hit MacePrefab(Clone) " + BOSS + "body; up")]
+	[InlineData("Scissors", "Scissors", "down 200 300; move 300 310; hit ScissorsPrefab(Clone) " + BOSS + "body; up")]
+	[InlineData("Lightning", "Lightning", "down 200 300; move 300 310; hit LightningPrefab(Clone) " + BOSS + "body; up")]
 	[InlineData("Car", "SpawnedCar", "tap 200 300; hit SpawnedCarPrefab(Clone) " + BOSS + "leftFoot")]
 	[InlineData("SniperRifle", "SniperRifle", "tap 480 433; wait 0.5; tap 480 433")]
 	[InlineData("ChargableFireball", "ChargableFireball", "hold 200 300 2; wait 2.1; hit ChargableFireballPrefab(Clone) " + BOSS + "body")]
@@ -67,7 +57,7 @@ public class WeaponTests : GameTest
 		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/" + weaponPrefab + "Prefab") as GameObject).GetComponent<WeaponScript>();
 		float hp = boss.currentHP, coins = GameController.instance.Coins;
 		Do(use);
-		Assert.Equal(script.damage[0], hp - boss.currentHP, 0);
+		Assert.InRange(hp - boss.currentHP, script.damage[0] - 0.5f, script.damage[0]); // he may heal one tick (0.5) in the hit's frame
 		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
 	}
 
@@ -77,7 +67,7 @@ public class WeaponTests : GameTest
 	{
 		Play();
 		Vector3 shown = Host.Find(MENU + "WeaponListOffice").transform.localPosition;
-		GameTestRun.Do("call HUD_IPHONE OpenMenu", "call HUD_IPHONE BringInCategoryGun");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/CategoryGun");
 		Assert.Equal(WeaponCategory.Gun, GameController.instance.CurrentWeaponCategory);
 		Assert.Equal(shown, Host.Find(MENU + "WeaponListGun").transform.localPosition);
 		Assert.NotEqual(shown, Host.Find(MENU + "WeaponListOffice").transform.localPosition);
@@ -90,7 +80,7 @@ public class WeaponTests : GameTest
 		Play();
 		Select("Thumbtack");
 		Select("Pencil");
-		GameTestRun.Do("call HUD_IPHONE PreviousWeaponDelegate");
+		GameTestRun.Do("wait 0.5", "press HUD_IPHONE/PreviousWeapon Button");
 		Assert.Equal(WeaponType.Thumbtack, GameController.instance.CurrentWeapon);
 		Transform lamp = Host.Find("JoeOfficePrefab(Clone)/TableLamp").transform;
 		Vector3 onDesk = lamp.position;
@@ -109,7 +99,7 @@ public class WeaponTests : GameTest
 		Assert.True(boss.head.GetComponent<GHDraggableObject>().isBeingDragged);
 		Vector3 finger = Camera.main.ScreenToWorldPoint(new Vector3(600, 520, 0));
 		Assert.Equal(finger.x, Host.Find("Rigidbody dragger").transform.position.x, 3);
-		Do("up 600 520; wait 0.1");
+		Do("up; wait 0.1");
 		Assert.False(boss.head.GetComponent<GHDraggableObject>().isBeingDragged);
 		Assert.Null(Host.Find("Rigidbody dragger"));
 	}
@@ -122,7 +112,7 @@ public class WeaponTests : GameTest
 		Select("SniperRifle");
 		Do("down 480 433; move 600 520");
 		Assert.False(boss.head.GetComponent<GHDraggableObject>().isBeingDragged);
-		Do("up 600 520");
+		Do("up");
 	}
 
 	// Per-type count: EvilSatoSan's cap refuses a second one; Landmine's maximum (3 at level 0) removes the oldest.
@@ -162,7 +152,7 @@ public class WeaponTests : GameTest
 	public void J11_AnUpgradedWeaponHitsWithItsNewLevel()
 	{
 		GameTestRun.PlayPaid();
-		GameTestRun.Do("call HUD_IPHONE BringInWeaponsMenu", "call HUD_IPHONE GotoUpgradeMode", "press " + MENU + "WeaponListOffice/ListContainer0/Thumbtack");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoUpgradeMode", "press " + MENU + "WeaponListOffice/ListContainer0/Thumbtack");
 		Assert.Equal(1, GameController.instance.GetWeaponLevel(WeaponType.Thumbtack));
 		BossController boss = GameController.instance.currentBossRef;
 		float hp = boss.currentHP, coins = GameController.instance.Coins;

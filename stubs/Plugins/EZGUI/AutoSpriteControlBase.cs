@@ -12,6 +12,9 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 	public float height;
 	public Color color = Color.white;
 	public bool controlIsEnabled = true;
+	// The scene's wiring: tapped, the control calls this method of this script (by name, as Unity's Invoke).
+	public MonoBehaviour scriptWithMethodToInvoke;
+	public string methodToInvoke = "";
 	bool hidden;
 	EZInputDelegate inputDelegate;
 	EZValueChangedDelegate changeDelegate;
@@ -37,6 +40,11 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 	public void Hide(bool tf)
 	{
 		hidden = tf;
+	}
+
+	public bool IsHidden()
+	{
+		return hidden;
 	}
 
 	public void SetInputDelegate(EZInputDelegate del)
@@ -70,12 +78,14 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 	}
 
 	// The finger lifted over the control: unless a delegate turned the TAP into something else,
-	// the control reacts and the value-changed delegates run.
+	// the control reacts (a toggle steps its state), calls its wired method and the value-changed delegates run.
 	public void Release()
 	{
 		if (!Pointer(POINTER_INFO.INPUT_EVENT.TAP))
 			return;
 		OnTapped();
+		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
+			scriptWithMethodToInvoke.Invoke(methodToInvoke, 0f);
 		if (changeDelegate != null)
 			changeDelegate(this);
 	}
