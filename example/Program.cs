@@ -100,10 +100,14 @@ public static class Program
 			Host.Step();
 			break;
 		case "hit": {
-			GameObject a = Host.Find(args[0]);
-			GameObject b = Host.Find(args[1]);
+			// A and B may hold spaces ("Bottom Wall"): A is the first words that name an object, B the rest.
+			GameObject a = null, b = null;
+			for (int n = 1; n < args.Length && (a == null || b == null); n++) {
+				a = Host.Find(string.Join(" ", args, 0, n));
+				b = Host.Find(string.Join(" ", args, n, args.Length - n));
+			}
 			if (a == null || b == null) {
-				Console.WriteLine("no object: " + (a == null ? args[0] : args[1]));
+				Console.WriteLine("no object: " + rest);
 			} else {
 				Host.ReportContact(a, b);
 				Host.Step();

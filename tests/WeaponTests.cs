@@ -171,4 +171,40 @@ public class WeaponTests : GameTest
 		Assert.Equal(script.damage[1], hp - boss.currentHP, 0);
 		Assert.Equal(script.coinsPerHit[1] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
 	}
+
+	// A Mace stopped on the floor is picked up, moved into the boss and hits him while held: its damage, full coins.
+	[Fact]
+	public void J12_AMacePickedUpFromTheFloorHitsWhileDraggedForItsFullCoins()
+	{
+		BossController boss = Play();
+		Select("Mace");
+		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/MacePrefab") as GameObject).GetComponent<WeaponScript>();
+		GameTestRun.Do("tap 200 300", "wait 0.3", "hit MacePrefab(Clone) Bottom Wall", "wait 1");
+		float hp = boss.currentHP, coins = GameController.instance.Coins;
+		GameTestRun.Do("down 200 30", "move 480 320", "hit MacePrefab(Clone) " + BOSS + "body", "up");
+		Assert.Equal(script.damage[0], hp - boss.currentHP, 0);
+		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
+	}
+
+	// A grenade thrown at the boss stops on his body and goes off there when its time is up.
+	[Fact]
+	public void J11_AGrenadeStoppedOnTheBossGoesOffThereAndHurtsHim()
+	{
+		BossController boss = Play();
+		Select("Grenade");
+		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/GrenadePrefab") as GameObject).GetComponent<WeaponScript>();
+		float hp = boss.currentHP, coins = GameController.instance.Coins;
+		GameTestRun.Do("tap 300 500", "wait 0.1", "hit GrenadePrefab(Clone) " + BOSS + "body", "wait 2.4");
+		Assert.Equal(script.damage[0], hp - boss.currentHP, 0);
+		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
+	}
+
+	// The sound stand-in prints what is played: a Thumbtack hit makes Joe say one of his ouches.
+	[Fact]
+	public void J13_AThumbtackHitPrintsJoesOuch()
+	{
+		Play();
+		Select("Thumbtack");
+		Assert.Matches(@"sound: Audio/BossJoe/Ouch\d volume 1", GameTestRun.Do("tap 300 500", "hit ThumbtackPrefab(Clone) " + BOSS + "head"));
+	}
 }

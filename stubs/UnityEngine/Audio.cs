@@ -1,9 +1,16 @@
-// Stand-in for Unity's AudioClip and AudioSource (engine not available here): no sound, a record of what was set.
+// Stand-in for Unity's AudioClip and AudioSource (engine not available here): no sound, a record of what was set;
+// each clip played is printed, one line with its name (its Resources path when loaded) and volume.
+using System;
+using System.Globalization;
+
 namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
 		public float length = 1f;
+		internal string path;
+
+		internal void Print(float volume) { Console.WriteLine("sound: " + (path ?? name) + " volume " + volume.ToString(CultureInfo.InvariantCulture)); }
 	}
 
 	public class AudioSource : Behaviour
@@ -16,10 +23,15 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return playing; } }
 
-		public void Play() { playing = clip != null; }
-		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+		public void Play()
+		{
+			playing = clip != null;
+			if (playing) clip.Print(volume);
+		}
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
+		public void Stop() { playing = false; }
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip != null) clip.Print(volume * volumeScale); }
+
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { if (clip != null) clip.Print(volume); }
 	}
 }

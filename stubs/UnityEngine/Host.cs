@@ -130,7 +130,7 @@ namespace UnityEngine
 			for (int i = 0; i < n && !QuitRequested; i++) Step();
 		}
 
-		/// <summary>The physics engine's report that a touched b: trigger or collision enter on both sides.</summary>
+		/// <summary>The physics engine's report that a touched b: trigger or collision enter on both sides (a collision stops a moving body).</summary>
 		public static void ReportContact(GameObject a, GameObject b)
 		{
 			if (Object.IsNull(a) || Object.IsNull(b)) return;
@@ -145,6 +145,9 @@ namespace UnityEngine
 			{
 				Collision ab = Physics.MakeCollision(a, b);
 				Collision ba = Physics.MakeCollision(b, a);
+				// The plainest collision response, as the solver's comes before the scripts hear of it: a moving body stops.
+				foreach (Rigidbody body in new Rigidbody[] { ba.rigidbody, ab.rigidbody })
+					if (body != null && !body.isKinematic && (body.velocity != Vector3.zero || body.angularVelocity != Vector3.zero)) body.Stop();
 				Message(a, "OnCollisionEnter", ab);
 				Message(b, "OnCollisionEnter", ba);
 			}

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Joint, FixedJoint, HingeJoint, SpringJoint, ConfigurableJoint and SoftJointLimit (engine not available here): they keep their fields.
+// Stand-in for Unity's Joint, FixedJoint, HingeJoint, SpringJoint, ConfigurableJoint and SoftJointLimit (engine not available here): they keep their fields;
+// a SpringJoint pulls its connected body (the drag), nothing else is simulated.
 namespace UnityEngine
 {
 	public struct SoftJointLimit
@@ -32,6 +33,15 @@ namespace UnityEngine
 		public float damper = 0.2f;
 		public float minDistance;
 		public float maxDistance;
+
+		// Each fixed step: a force pulling the connected non-kinematic body's centre of mass toward the anchor (spring), against its velocity (damper).
+		internal void Pull()
+		{
+			Rigidbody body = connectedBody;
+			if (body == null || body.isKinematic) return;
+			Vector3 stretch = transform.TransformPoint(anchor) - (body.position + body.rotation * body.centerOfMass);
+			body.AddForce(stretch * spring - body.velocity * damper);
+		}
 	}
 
 	public class ConfigurableJoint : Joint

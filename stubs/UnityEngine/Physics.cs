@@ -123,13 +123,19 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true) { }
 
-		// The fixed step: moves every non-kinematic Rigidbody on an active scene object.
+		// The fixed step: the spring joints pull, then every non-kinematic Rigidbody on an active scene object moves.
 		internal static void Step(float dt)
 		{
 			List<Rigidbody> bodies = new List<Rigidbody>();
+			List<SpringJoint> springs = new List<SpringJoint>();
 			foreach (GameObject go in Host.SceneObjects)
 				if (go != null && go.activeInHierarchy)
+				{
 					bodies.AddRange(go.GetComponents<Rigidbody>());
+					springs.AddRange(go.GetComponents<SpringJoint>());
+				}
+			foreach (SpringJoint j in springs)
+				if (j != null) j.Pull();
 			foreach (Rigidbody rb in bodies)
 				if (rb != null) rb.Integrate(dt);
 		}

@@ -109,10 +109,19 @@ namespace UnityEngine
 		public void WakeUp() { sleeping = false; }
 		public bool IsSleeping() { return sleeping; }
 
+		// The plainest collision response: the body stops and rests, without gravity, until a force or a new velocity moves it.
+		internal void Stop()
+		{
+			velocity = Vector3.zero;
+			angularVelocity = Vector3.zero;
+			sleeping = true;
+		}
+
 		// One fixed step of motion: gravity, drag, velocity and spin, honouring the freeze constraints.
 		internal void Integrate(float dt)
 		{
-			if (isKinematic || sleeping) return;
+			if (isKinematic || (sleeping && velocity.sqrMagnitude == 0f && angularVelocity.sqrMagnitude == 0f)) return;
+			sleeping = false;
 			if (useGravity) velocity += Physics.gravity * dt;
 			if (drag > 0f) velocity *= Mathf.Clamp01(1f - drag * dt);
 			if (angularDrag > 0f) angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
