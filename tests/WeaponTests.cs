@@ -171,4 +171,43 @@ public class WeaponTests : GameTest
 		Assert.Equal(script.damage[1], hp - boss.currentHP, 0);
 		Assert.Equal(script.coinsPerHit[1] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
 	}
+
+	// AirStrike, from the Misc list: a tap sends a plane whose bombs hurt the boss by their damage and pay their coins.
+	[Fact]
+	public void J11_AirStrikesPlaneDropsBombsThatHurtTheBoss()
+	{
+		BossController boss = Play();
+		Select("AirStrike");
+		Assert.Equal(WeaponType.AirStrike, GameController.instance.CurrentWeapon);
+		float hp = boss.currentHP, coins = GameController.instance.Coins;
+		GameTestRun.Do("tap 200 300", "wait 2.5", "hit AirStrikeBombPrefab(Clone) " + BOSS + "head");
+		WeaponScript bomb = (Resources.Load("Prefabs/Weapon Prefabs/AirStrikeBombPrefab") as GameObject).GetComponent<WeaponScript>();
+		Assert.Equal(WeaponType.AirStrike, bomb.weaponType);
+		Assert.Equal(bomb.damage[0], hp - boss.currentHP, 0);
+		Assert.Equal(bomb.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
+	}
+
+	// An upgraded ChalkEraser (level 1) may come up with its rare image (the 4th throw from the seeded boot): its hit's
+	// coins, times its critical multiplier, are dropped at the body part instead of added.
+	[Fact]
+	public void J11_ARareChalkEraserDropsItsCriticalCoinsAtTheBodyPart()
+	{
+		GameTestRun.PlayPaid(save => save["weaponLevels"][(int)WeaponType.ChalkEraser] = 1);
+		Select("ChalkEraser");
+		for (int i = 0; i < 3; i++) {
+			GameTestRun.Do("swipe 200 100 480 400", "wait 6.1");
+		}
+		GameTestRun.Do("swipe 200 100 480 400", "wait 0.1");
+		WeaponScript eraser = Host.Find("ChalkEraserPrefab(Clone)").GetComponent<WeaponScript>();
+		Assert.True(eraser.criticalMultiplier > 1);
+		BossController boss = GameController.instance.currentBossRef;
+		float hp = boss.currentHP, coins = GameController.instance.Coins;
+		GameTestRun.Do("hit ChalkEraserPrefab(Clone) " + BOSS + "head");
+		Assert.Equal(eraser.damage[1], hp - boss.currentHP, 0);
+		Assert.Equal(coins, GameController.instance.Coins);
+		Assert.Equal(boss.head.transform.position.x, Host.Find("Coin1(Clone)").transform.position.x, 3);
+		GameTestRun.Do("wait 1");
+		float dropped = eraser.coinsPerHit[1] * GameController.instance.CurrentCoinsMultiplier() * eraser.criticalMultiplier;
+		Assert.Equal(Math.Ceiling(dropped), Count("Coin1(Clone)"));
+	}
 }
