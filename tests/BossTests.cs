@@ -160,6 +160,7 @@ public class BossTests
 		GameTestRun.Do("wait 3");
 		Assert.True(ReviveButtonX > -3f);
 		Assert.InRange(DroppedAmount, dramatic ? 35 : 5, dramatic ? 37 : 5);
+		Assert.DoesNotContain("Coroutine couldn't be started", GameTestRun.Log); // the dramatic kill's fade (blackCircle) runs
 	}
 
 	// Rule: the boss stays dead 5 s, growing with his die count to 10 s from 100 deaths; then he recovers and wakes.
