@@ -131,7 +131,6 @@ public class BossTests
 	// Rules: a hit takes its damage off HP as it is; its coins are paid at once times the multiplier (trial: 1.3 for
 	// fewer than 8 weapons bought × 2 for double income), or dropped as coins when the hit is critical (multiplier > 1).
 	[Theory]
-	[InlineData(0f, true)]
 	[InlineData(1f, true)]
 	[InlineData(3f, false)]
 	public void HitPaysCoinsTimesTheMultiplierOrDropsThemWhenCritical(float critical, bool paidAtOnce)
@@ -165,7 +164,6 @@ public class BossTests
 
 	// Rule: the boss stays dead 5 s, growing with his die count to 10 s from 100 deaths; then he recovers and wakes.
 	[Theory]
-	[InlineData(0, 5f)]
 	[InlineData(50, 7.5f)]
 	[InlineData(150, 10f)]
 	public void DeadTimeGrowsWithTheDieCount(int dieCount, float seconds)

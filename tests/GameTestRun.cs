@@ -27,11 +27,11 @@ public static class GameTestRun
 		return Host.DataFolder;
 	}
 
-	// A data folder as a device that played MS of the trial leaves it.
+	// A data folder as a device that played MS of the trial leaves it (a launch that set the play time).
 	public static string Played(long ms)
 	{
-		string folder = NewDataFolder();
-		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.json"), "{\"strings\":{\"TotalPlayTime\":\"" + ms + "\"}}");
+		string folder = Boot();
+		PlayerPrefs.SetString("TotalPlayTime", ms.ToString());
 		return folder;
 	}
 

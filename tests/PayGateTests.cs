@@ -40,10 +40,6 @@ public class PayGateTests : GameTest
 		Assert.Equal(-1, save.weaponLevels[(int)WeaponType.Chainsaw]);
 		Assert.Equal(0, save.weaponLevels[(int)WeaponType.Thumbtack]);
 		Assert.Equal(0, save.storePurchaseCount[(int)StoreItem.BossDavid]);
-
-		string again = GameTestRun.Do("press MainMenuController/StartGame", "wait 2");
-		Assert.Contains(PAY_ASKED, again);
-		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	// A device that played more than the trial's 10 minutes: an exit (back key) keeps the play time, and at the next

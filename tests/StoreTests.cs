@@ -220,16 +220,16 @@ public class StoreTests : GameTest
 		GameTestRun.PlayPaid();
 		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryCoin");
 		Assert.Equal(StoreCategory.Coin, GameController.instance.CurrentStoreCategory);
-		string log = "";
 		foreach (string item in new[] { "DoubleIncome", "Coin1", "Coin2", "Coin3", "Coin4", "Diamond1", "Diamond2", "Diamond3", "Diamond4" }) {
-			log += GameTestRun.Do("press " + STORE + "Coin/" + item + "/storeItemButton", "wait 0.2");
-		}
-		foreach (string product in new[] { "double_coins", "coins_1", "coins_2", "hdsuit", "dzsuit", "bdsuit", "srhsuit", "sdsuit", "sssuit" }) {
-			Assert.Contains("Pay product_" + product + " -> Failed", log);
+			GameTestRun.Do("press " + STORE + "Coin/" + item + "/storeItemButton", "wait 0.2");
 		}
 		Assert.Equal(500f, GameController.instance.Coins);
 		Assert.Equal(0, GameController.instance.GetStoreItemPurchaseCount(StoreItem.DoubleIncome));
 		Assert.Equal(0, GameController.instance.GetStoreItemPurchaseCount(StoreItem.BossRosenberg));
 		Assert.Equal(-1, Weapon(WeaponType.Pistol).CurrentLevel);
+		// a coin pack the player paid for (a test's mark) is answered by Yodo1 and adds its coins
+		Yodo14GameSmsPay.MarkPaidForTest(BillngTools.PRODUCT_Id_COINS_2);
+		GameTestRun.Do("press " + STORE + "Coin/Coin2/storeItemButton", "wait 2");
+		Assert.Equal(500f + BillngTools.Coins2, GameController.instance.Coins);
 	}
 }

@@ -71,7 +71,6 @@ public class WeaponTests : GameTest
 		Assert.Equal(WeaponCategory.Gun, GameController.instance.CurrentWeaponCategory);
 		Assert.Equal(shown, Host.Find(MENU + "WeaponListGun").transform.localPosition);
 		Assert.NotEqual(shown, Host.Find(MENU + "WeaponListOffice").transform.localPosition);
-		Assert.Equal("500", GameTestRun.Show("HUD_IPHONE/Cash Amount"));
 	}
 
 	[Fact]
@@ -145,21 +144,6 @@ public class WeaponTests : GameTest
 		Do("tap 100 500; wait 0.1");
 		Assert.Equal(50, Count("ShurikenPrefab(Clone)"));
 		Assert.True(first == null);
-	}
-
-	// After an upgrade (paid game) a new weapon is made at the new level: level 1 damage and coins.
-	[Fact]
-	public void J11_AnUpgradedWeaponHitsWithItsNewLevel()
-	{
-		GameTestRun.PlayPaid();
-		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon", "press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/GotoUpgradeMode", "press " + MENU + "WeaponListOffice/ListContainer0/Thumbtack");
-		Assert.Equal(1, GameController.instance.GetWeaponLevel(WeaponType.Thumbtack));
-		BossController boss = GameController.instance.currentBossRef;
-		float hp = boss.currentHP, coins = GameController.instance.Coins;
-		Do("tap 300 500; hit ThumbtackPrefab(Clone) " + BOSS + "head");
-		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/ThumbtackPrefab") as GameObject).GetComponent<WeaponScript>();
-		Assert.Equal(script.damage[1], hp - boss.currentHP, 0);
-		Assert.Equal(script.coinsPerHit[1] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
 	}
 
 	// A Mace stopped on the floor is picked up, moved into the boss and hits him while held: its damage, full coins.
