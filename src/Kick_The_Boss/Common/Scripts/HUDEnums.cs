@@ -1,8 +1,8 @@
 public enum HUDMode
 {
-	Select,
-	Upgrade,
-	Favourite
+    Select,
+    Upgrade,
+    Favourite
 }
 
 // The six SMS "suits" (HUD.createSuitWeapons / createSuitBoss / suitBuy): each member is the name
@@ -11,48 +11,48 @@ public enum HUDMode
 // 4 SD (Diamond3), 5 SS (Diamond4).
 public enum HDSuit
 {
-	Pistol,
-	Magnum,
-	Shotgun,
-	BossRosenberg
+    Pistol,
+    Magnum,
+    Shotgun,
+    BossRosenberg
 }
 
 public enum DZSuit
 {
-	ButcherKnife,
-	Machete,
-	Chainsaw,
-	BossDmitry
+    ButcherKnife,
+    Machete,
+    Chainsaw,
+    BossDmitry
 }
 
 public enum BDSuit
 {
-	Grenade,
-	Dynamite,
-	RPG,
-	BossDavid
+    Grenade,
+    Dynamite,
+    RPG,
+    BossDavid
 }
 
 public enum SRHSuit
 {
-	Piranha,
-	MarioPlant,
-	Bees,
-	BossAmber
+    Piranha,
+    MarioPlant,
+    Bees,
+    BossAmber
 }
 
 public enum SDSuit
 {
-	Lightning,
-	BeamGun,
-	Shockwave,
-	BossJin
+    Lightning,
+    BeamGun,
+    Shockwave,
+    BossJin
 }
 
 public enum SSSuit
 {
-	Shuriken,
-	GiantShuriken,
-	Scythe,
-	BossAnBei
+    Shuriken,
+    GiantShuriken,
+    Scythe,
+    BossAnBei
 }
