@@ -8,9 +8,7 @@ namespace UnityEngine
 		internal static int loadedLevelValue;
 
 		public static int loadedLevel { get { return loadedLevelValue; } }
-		public static bool isLoadingLevel { get { return Host.pendingLevel >= 0; } }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate { get; set; }
 		public static string persistentDataPath { get { return Host.DataFolder; } }
 

@@ -1,16 +1,10 @@
-// Stand-in for Unity's script attributes SerializeField, HideInInspector, AddComponentMenu, RequireComponent, ExecuteInEditMode (engine not available here).
+// Stand-in for Unity's script attributes SerializeField, AddComponentMenu, RequireComponent (engine not available here).
 using System;
 
 namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute

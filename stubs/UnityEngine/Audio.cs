@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioClip and AudioSource (engine not available here): no sound, a record of what was set;
+// Stand-in for Unity's AudioClip and AudioSource (engine not available here): no sound;
 // each clip played is printed, one line with its name (its Resources path when loaded) and volume.
 using System;
 using System.Globalization;
@@ -15,23 +15,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
-		public bool loop;
-		bool playing;
-
-		public bool isPlaying { get { return playing; } }
-
-		public void Play()
-		{
-			playing = clip != null;
-			if (playing) clip.Print(volume);
-		}
-
-		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip != null) clip.Print(volume * volumeScale); }
-
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { if (clip != null) clip.Print(volume); }
 	}
 }

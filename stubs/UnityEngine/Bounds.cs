@@ -11,7 +11,6 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; ext = size * 0.5f; }
 
 		public Vector3 size { get { return ext * 2f; } set { ext = value * 0.5f; } }
-		public Vector3 extents { get { return ext; } set { ext = value; } }
 		public Vector3 min { get { return center - ext; } }
 		public Vector3 max { get { return center + ext; } }
 
@@ -19,13 +18,6 @@ namespace UnityEngine
 		{
 			Vector3 lo = min, hi = max;
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			Vector3 c = new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
-			return (c - point).sqrMagnitude;
 		}
 
 		// Slab test; distance along the ray (0 when it starts inside).
@@ -50,8 +42,6 @@ namespace UnityEngine
 			distance = tMin;
 			return true;
 		}
-
-		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
 
 		public override string ToString() { return string.Format("Center: {0}, Extents: {1}", center, ext); }
 	}

@@ -9,8 +9,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
 		public int cullingMask = -1;
 
 		// The first enabled Camera on an active scene object tagged MainCamera, or null.
@@ -27,8 +25,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// Half the screen height in world units at distance z in front of the camera.
 		float HalfHeight(float z)

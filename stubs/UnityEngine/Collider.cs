@@ -5,12 +5,6 @@ namespace UnityEngine
 {
 	public class PhysicMaterial : Object
 	{
-		public float bounciness;
-		public float dynamicFriction = 0.6f;
-		public float staticFriction = 0.6f;
-
-		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { this.name = name; }
 	}
 
 	// A blank Collider is tested as a 1-unit box at its transform.
@@ -19,8 +13,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public PhysicMaterial material;
-
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 
 		public Rigidbody attachedRigidbody
 		{

@@ -10,9 +10,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.Out.WriteLine(Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Out.WriteLine(Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Host.LogException(exception); }
 	}
 }

@@ -17,13 +17,11 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		static bool quitDone;
 
-		static string resourcesFolder;
 		static string dataFolder;
 
 		public static string ResourcesFolder
 		{
-			get { return resourcesFolder ?? Environment.GetEnvironmentVariable("KTB_RESOURCES") ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
-			set { resourcesFolder = value; }
+			get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
 		}
 
 		public static string DataFolder
@@ -47,7 +45,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public double at;
-			public float repeat;
 		}
 
 		/// <summary>The live (not destroyed) scene GameObjects, children included.</summary>
@@ -96,7 +93,6 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.frames++;
-			Time.realTimeD += Time.FrameSeconds;
 			Time.timeD += Time.FrameSeconds * Time.timeScale;
 
 			RunStarts();
@@ -418,24 +414,13 @@ namespace UnityEngine
 				if (co.owner == (object)owner && (methodName == null || co.methodName == methodName)) co.finished = true;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			InvokeEntry e = new InvokeEntry();
 			e.owner = owner;
 			e.method = method;
 			e.at = Time.timeD + time;
-			e.repeat = repeat;
 			invokes.Add(e);
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(e => e.owner == (object)owner && e.method == method);
 		}
 
 		static void RunInvokes()
@@ -445,8 +430,7 @@ namespace UnityEngine
 				if (!invokes.Contains(e)) continue;
 				if (e.owner.destroyed) { invokes.Remove(e); continue; }
 				if (Time.timeD < e.at) continue;
-				if (e.repeat > 0f) e.at += e.repeat;
-				else invokes.Remove(e);
+				invokes.Remove(e);
 				Call(e.owner, e.method, null);
 			}
 		}

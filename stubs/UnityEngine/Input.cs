@@ -7,12 +7,10 @@ namespace UnityEngine
 	{
 		static Touch[] current = new Touch[0];
 		static HashSet<string> keysDown = new HashSet<string>();
-		static HashSet<string> keysUp = new HashSet<string>();
 		static bool mouseDown, mouseUp, mouseHeld;
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static int touchCount { get { return current.Length; } }
@@ -22,8 +20,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
 		public static bool GetKeyDown(string name) { return keysDown.Contains(name.ToLowerInvariant()); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(KeyName(key)); }
-		public static bool GetKeyUp(string name) { return keysUp.Contains(name.ToLowerInvariant()); }
-		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(KeyName(key)); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && (mouseHeld || mouseDown); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
@@ -43,7 +39,7 @@ namespace UnityEngine
 			SetMouse(t.position, p == TouchPhase.Began, p == TouchPhase.Ended || p == TouchPhase.Canceled, p != TouchPhase.Ended && p != TouchPhase.Canceled);
 		}
 
-		// A key pressed for this frame only (down and held this frame, up the next), by Unity key name or KeyCode name.
+		// A key pressed for this frame only (down and held this frame), by Unity key name or KeyCode name.
 		public static void SetKeyDown(string keyName) { keysDown.Add(keyName.ToLowerInvariant()); }
 
 		// Mouse state: down and up last this frame only; held stays until set again.
@@ -65,7 +61,6 @@ namespace UnityEngine
 				current[i].phase = TouchPhase.Stationary;
 				current[i].deltaPosition = Vector2.zero;
 			}
-			keysUp = keysDown;
 			keysDown = new HashSet<string>();
 			mouseDown = false;
 			mouseUp = false;
@@ -76,7 +71,6 @@ namespace UnityEngine
 		{
 			current = new Touch[0];
 			keysDown.Clear();
-			keysUp.Clear();
 			mouseDown = mouseUp = mouseHeld = false;
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
@@ -97,27 +91,11 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
-
-		public Touch(int fingerId, Vector2 position, TouchPhase phase)
-		{
-			this.fingerId = fingerId;
-			this.position = position;
-			this.phase = phase;
-			deltaPosition = Vector2.zero;
-			deltaTime = 0f;
-			tapCount = phase == TouchPhase.Began ? 1 : 0;
-		}
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		Menu = 319
+		Escape = 27
 	}
 }

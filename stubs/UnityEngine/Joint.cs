@@ -6,17 +6,13 @@ namespace UnityEngine
 	{
 		public float limit;
 		public float spring;
-		public float damper;
-		public float bounciness;
 	}
 
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
 		public Vector3 anchor;
-		public Vector3 axis = Vector3.right;
 		public float breakForce = float.PositiveInfinity;
-		public float breakTorque = float.PositiveInfinity;
 	}
 
 	public class FixedJoint : Joint
@@ -31,7 +27,6 @@ namespace UnityEngine
 	{
 		public float spring = 2f;
 		public float damper = 0.2f;
-		public float minDistance;
 		public float maxDistance;
 
 		// Each fixed step: a force pulling the connected non-kinematic body's centre of mass toward the anchor (spring), against its velocity (damper).

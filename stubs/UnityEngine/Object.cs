@@ -6,16 +6,12 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId;
 		internal bool destroyed;
-		int id = ++nextId;
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return id; }
-
-		internal void Renew() { id = ++nextId; destroyed = false; }
+		internal void Renew() { destroyed = false; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 

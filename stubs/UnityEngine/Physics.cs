@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
@@ -120,8 +119,6 @@ namespace UnityEngine
 
 		// Back to Unity's default gravity (engine reset).
 		internal static void Reset() { gravity = new Vector3(0f, -9.81f, 0f); }
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true) { }
 
 		// The fixed step: the spring joints pull, then every non-kinematic Rigidbody on an active scene object moves.
 		internal static void Step(float dt)

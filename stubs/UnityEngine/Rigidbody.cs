@@ -7,14 +7,12 @@ namespace UnityEngine
 	{
 		Force = 0,
 		Impulse = 1,
-		VelocityChange = 2,
 		Acceleration = 5
 	}
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
@@ -22,8 +20,7 @@ namespace UnityEngine
 		FreezeRotationY = 32,
 		FreezeRotationZ = 64,
 		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component
@@ -39,18 +36,11 @@ namespace UnityEngine
 		public Vector3 centerOfMass;
 		public Vector3 inertiaTensor = Vector3.one;
 		public Quaternion inertiaTensorRotation = Quaternion.identity;
-		public bool detectCollisions = true;
 		public float maxAngularVelocity = 7f;
 		bool sleeping;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-		public bool freezeRotation
-		{
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-			set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
-		}
 
 		// The change in velocity that a force gives in one fixed step, by mode.
 		Vector3 Change(Vector3 force, ForceMode mode)
@@ -102,12 +92,6 @@ namespace UnityEngine
 			float f = explosionRadius > 0f ? explosionForce * (1f - dist / explosionRadius) : explosionForce;
 			AddForce((dist > 1e-6f ? d / dist : Vector3.up) * f, mode);
 		}
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-		public void Sleep() { sleeping = true; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
 
 		// The plainest collision response: the body stops and rests, without gravity, until a force or a new velocity moves it.
 		internal void Stop()

@@ -1,11 +1,7 @@
-// Stand-in for Unity's TextMesh (engine not available here): a record of the text shown.
+// Stand-in for Unity's TextMesh (engine not available here).
 namespace UnityEngine
 {
 	public class TextMesh : Component
 	{
-		public string text = "";
-		public Color color = Color.white;
-		public int fontSize;
-		public float characterSize = 1f;
 	}
 }

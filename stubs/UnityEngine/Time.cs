@@ -8,7 +8,6 @@ namespace UnityEngine
 		internal const float FrameSeconds = 1f / 60f;
 		internal static double timeD;
 		internal static double fixedTimeD;
-		internal static double realTimeD;
 		internal static int frames;
 		internal static bool inFixedStep;
 		static float scale = 1f;
@@ -19,12 +18,11 @@ namespace UnityEngine
 		public static float fixedTime { get { return (float)fixedTimeD; } }
 		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
 		public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
-		public static float realtimeSinceStartup { get { return (float)realTimeD; } }
 		public static int frameCount { get { return frames; } }
 
 		internal static void Reset()
 		{
-			timeD = fixedTimeD = realTimeD = 0;
+			timeD = fixedTimeD = 0;
 			frames = 0;
 			inFixedStep = false;
 			scale = 1f;

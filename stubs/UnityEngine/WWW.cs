@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		volatile bool done;
 		string body = "";
-		byte[] data = new byte[0];
 		string failure;
 
 		public string url { get; private set; }
@@ -47,7 +46,6 @@ namespace UnityEngine
 					? await client.GetAsync(target)
 					: await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
 				byte[] bytes = await response.Content.ReadAsByteArrayAsync();
-				data = bytes;
 				body = System.Text.Encoding.UTF8.GetString(bytes);
 				if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
@@ -58,7 +56,6 @@ namespace UnityEngine
 		public bool isDone { get { return done; } }
 		public string error { get { return done ? failure : null; } }
 		public string text { get { return done ? body : ""; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
 	}
 
 	public sealed class WWWForm

@@ -44,12 +44,10 @@ public static class SaveLoad
 		}
 	}
 	
-	// Writes through a temporary file, so a file is never left half written.
 	public static void WriteSaveFile(string iFileName, SaveFile iSaveFile)
 	{
 		string path = GetPath(iFileName);
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
-		File.WriteAllText(path + ".tmp", JsonSerializer.Serialize(iSaveFile, options));
-		File.Move(path + ".tmp", path, true);
+		File.WriteAllText(path, JsonSerializer.Serialize(iSaveFile, options));
 	}
 }

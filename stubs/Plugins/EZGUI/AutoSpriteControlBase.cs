@@ -7,7 +7,6 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 {
 	[NonSerialized]
 	public object data;
-	public string text = "";
 	public float width;
 	public float height;
 	public Color color = Color.white;
@@ -23,12 +22,6 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 	{
 		get { return data; }
 		set { data = value; }
-	}
-
-	public string Text
-	{
-		get { return text; }
-		set { text = value; }
 	}
 
 	public Color Color

@@ -8,11 +8,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 	public string[] stateNames = new string[] { "On", "Off" };
 	int curState;
 
-	public int StateNum
-	{
-		get { return curState; }
-	}
-
 	public string StateName
 	{
 		get { return curState < stateNames.Length ? stateNames[curState] : ""; }

@@ -48,8 +48,7 @@ namespace Yodo1SDK
 			public enum Result
 			{
 				Succeed,
-				Failed,
-				Cancel
+				Failed
 			}
 
 			public Result result;
