@@ -3,8 +3,8 @@ using System;
 
 public class UIStateToggleBtn : AutoSpriteControlBase
 {
-	// The states set in the missing inspector. Names match without regard to case ("ON" finds "On");
-	// a name the control doesn't have yet is added as a new state, so a blank control keeps what it is told.
+	// The states set in the missing inspector (a prefab file may name others). Names match without regard to case
+	// ("ON" finds "On"); a name the control doesn't have changes nothing.
 	public string[] stateNames = new string[] { "On", "Off" };
 	int curState;
 
@@ -29,16 +29,8 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 		for (int i = 0; i < stateNames.Length; i++)
 		{
 			if (string.Equals(stateNames[i], stateName, StringComparison.OrdinalIgnoreCase))
-			{
 				curState = i;
-				return;
-			}
 		}
-		string[] names = new string[stateNames.Length + 1];
-		Array.Copy(stateNames, names, stateNames.Length);
-		names[stateNames.Length] = stateName;
-		stateNames = names;
-		curState = stateNames.Length - 1;
 	}
 
 	protected override void OnTapped()
