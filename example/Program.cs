@@ -170,12 +170,11 @@ public static class Program
 		Host.Step();
 	}
 
-	// The finger down moved to TO in SECONDS (at least one frame); false when no finger is down.
-	static bool Move(Vector2 to, float seconds)
+	// The finger down moved to TO in SECONDS (at least one frame).
+	static void Move(Vector2 to, float seconds)
 	{
-		if (Input.touchCount == 0) {
-			Console.WriteLine("no finger down");
-			return false;
+		if (!FingerDown()) {
+			return;
 		}
 		Vector2 from = Input.GetTouch(0).position;
 		int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
@@ -187,17 +186,23 @@ public static class Program
 			last = position;
 			Host.Step();
 		}
-		return true;
 	}
 
 	static void Up()
 	{
-		if (Input.touchCount == 0) {
-			Console.WriteLine("no finger down");
+		if (!FingerDown()) {
 			return;
 		}
 		Input.SetTouches(new Touch { fingerId = 0, position = Input.GetTouch(0).position, phase = TouchPhase.Ended });
 		Host.Step();
+	}
+
+	static bool FingerDown()
+	{
+		if (Input.touchCount == 0) {
+			Console.WriteLine("no finger down");
+		}
+		return Input.touchCount > 0;
 	}
 
 	static float Number(string text)
