@@ -132,8 +132,10 @@ public static class Program
 		return control;
 	}
 
-	// Where a player can touch it: active, enabled, not hidden and on the screen of a camera that shows its layer
-	// (an item of a scroll list where the list is: the player scrolls it into view).
+	// Where a player can touch it: active, enabled, not hidden, not under a dismissed panel (but for the closed menu's
+	// own Main Menu button, left at its edge), on the screen of a camera that shows its layer (an item of a scroll list
+	// where the list is: the player scrolls it into view) and not behind a control sized by the game (an alert panel's
+	// FakeButton, set in front of everything, takes every touch but its own panel's).
 	static bool Reachable(AutoSpriteControlBase control)
 	{
 		if (!control.gameObject.activeInHierarchy || !control.enabled || !control.controlIsEnabled || control.IsHidden()) {
@@ -143,6 +145,17 @@ public static class Program
 		for (Transform t = control.transform; t != null; t = t.parent) {
 			if (t.GetComponent<UIScrollList>() != null) {
 				position = t.position;
+			}
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel != null && !panel.isShown && !(t == control.transform.parent && control.name == "Main Menu")) {
+				return false;
+			}
+		}
+		foreach (AutoSpriteControlBase other in UnityEngine.Object.FindSceneObjectsOfType(typeof(AutoSpriteControlBase))) {
+			Vector3 front = other.transform.position;
+			if (other.width > 0f && other.enabled && !other.IsHidden() && front.z <= position.z && other.transform.parent != control.transform.parent
+				&& Mathf.Abs(position.x - front.x) <= other.width / 2f && Mathf.Abs(position.y - front.y) <= other.height / 2f) {
+				return false;
 			}
 		}
 		foreach (Camera camera in UnityEngine.Object.FindSceneObjectsOfType(typeof(Camera))) {

@@ -78,6 +78,7 @@ public static class Scenes
 		gameController.foregroundController = play.GetComponent<ForegroundController>();
 		gameController.foregroundController.brightLight = Root(roots, "BrightLight", typeof(tk2dSprite)); // the flash of ResetWeaponsAndBoss
 		gameController.foregroundController.blackCircle = Root(roots, "BlackCircle", typeof(tk2dSprite)); // the fade of a dramatic kill
+		gameController.foregroundController.darkCover = Root(roots, "DarkCover", typeof(tk2dSprite)); // the darkening of Lightning and Ghost
 		gameController.hud = hud.GetComponent<HUD>();
 
 		GameObject background = Root(roots, "Background", typeof(tk2dSprite));
@@ -116,7 +117,7 @@ public static class Scenes
 		Path(hud, "Cash Amount/CoinIcon", typeof(UIButton));
 		Path(hud, "Menu System/Panel Text Bubble", typeof(UIPanel));
 		Path(hud, "Menu System/Panel Text Bubble/BubbleText", typeof(SpriteText));
-		Path(hud, "Menu System/0 Main Menu", typeof(UIPanel));
+		Path(hud, "Menu System/0 Main Menu", typeof(UIPanel)).GetComponent<UIPanel>().isShown = false; // HUD starts with the menu closed
 		Path(hud, MENU + "Main Menu", typeof(UIButton));
 		foreach (string tab in new string[] { "Weapon", "Store", "Options" }) {
 			Path(hud, MENU + tab, typeof(UIStateToggleBtn));
@@ -146,8 +147,8 @@ public static class Scenes
 		Path(hud, MENU + "3 Options Menu/ListContainer2/msg ON OFF", typeof(UIStateToggleBtn));
 		Path(hud, MENU + "3 Options Menu/ListContainer2/PrevWeapon ON OFF", typeof(UIStateToggleBtn));
 		Path(hud, MENU + "3 Options Menu/Logo Button", typeof(UIButton));
-		Wire(hud, script, MENU + "Main Menu", "OpenMenu", "Close Menu Button", "CloseMenu", "PreviousWeapon Button", "PreviousWeaponDelegate",
-			"ReviveAmount/Revive Button", "ReviveDelegate", "HelpPanel/Close Button", "closeTopPanel",
+		Wire(hud, script, MENU + "Main Menu", "OpenMenu", "Close Menu Button", "closeTopPanel", "PreviousWeapon Button", "PreviousWeaponDelegate",
+			"ReviveAmount/Revive Button", "ReviveDelegate",
 			MENU + "Weapon", "BringInWeaponsMenu", MENU + "Store", "BringInStoreMenu", MENU + "Options", "BringInOptionsMenu",
 			MENU + "Background/Reset Button", "ResetWeaponsAndBoss",
 			MENU + "1 Weapons Menu/GotoUpgradeMode", "GotoUpgradeMode", MENU + "1 Weapons Menu/GotoFavMode", "GotoFavMode",
@@ -201,6 +202,7 @@ public static class Scenes
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero; // at its parent's position, as a scene's child is placed
 		foreach (Type type in components) {
 			go.AddComponent(type);
 		}

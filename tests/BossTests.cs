@@ -54,8 +54,8 @@ public class BossTests
 	[Fact]
 	public void ThumbtackHitsWoundTheBossWhoTalksInThePlayersLanguage()
 	{
-		GameTestRun.Play();
-		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon",
+		Play();
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu",
 			"press HUD_IPHONE/Menu System/0 Main Menu/1 Weapons Menu/WeaponListOffice/ListContainer0/Thumbtack", "wait 1");
 		for (int i = 0; i < 7; i++) {
 			GameTestRun.Do("swipe 100 100 400 400", "hit /ThumbtackPrefab(Clone) " + BOSS + "/head", "wait 0.5");
@@ -63,7 +63,7 @@ public class BossTests
 		Assert.NotNull(Host.Find(BOSS + "/head").GetComponentInChildren<WoundScript>());
 		Assert.True(Boss.currentHP < 150);
 		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Language Button", "press LanguagePanelPrefab(Clone)/langChinese_Trad",
-			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
+			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "wait 0.5", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
 		Assert.Contains(GameTestRun.Show(BOSS + "/TalkBubble(Clone)/BubbleText"), new[] { "我還沒死！", "想得美，我還站著！" });
 	}
 

@@ -38,7 +38,7 @@ public class OptionsTests
 	{
 		PlayRunning();
 		string before = BossSays();
-		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer2/msg ON OFF", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
+		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer2/msg ON OFF", "wait 0.5", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
 		Assert.Contains("_MakeBossTalk", GameTestRun.Log);
 		Assert.Equal(before, BossSays());
 	}
@@ -61,7 +61,7 @@ public class OptionsTests
 	{
 		PlayRunning();
 		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Language Button", "press LanguagePanelPrefab(Clone)/langGerman",
-			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
+			"press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "wait 0.5", "press HUD_IPHONE/ReviveAmount/Revive Button", "wait 0.5");
 		Assert.Equal(Language.German, GameController.instance.playerLanguage);
 		Assert.Equal("Reißzwecke", GameTestRun.Show(MENU + "1 Weapons Menu/WeaponListOffice/ListContainer0/nameThumbtack"));
 		Assert.Contains(BossSays(), new[] { "Ich bin noch nicht tot!", "Netter Versuch. Ich stehe noch!" });

@@ -152,7 +152,7 @@ public class ServerTests : GameTest
 		StartServer();
 		GameTestRun.Play();
 		WaitForLog("GH: Done updating player info");
-		string log = GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Rate Button");
+		string log = GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "press HUD_IPHONE/Menu System/0 Main Menu/Options", "press HUD_IPHONE/Menu System/0 Main Menu/3 Options Menu/ListContainer3/Rate Button");
 		Assert.Contains("OpenURL: market://details?id=com.evtazocorp.kicktheboss.android", log);
 		GameServer.Request rated = Posted("UpdateLastRatedVersion.php");
 		Assert.Equal("2.4", rated.Form["appVersion"]);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -144,5 +145,26 @@ public class StartTests
 		GameTestRun.Do("key Escape", "wait 0.1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(HUD.bossAction);
+	}
+
+	// A finger reaches only the alert panel that is up, and of the closed menu only its Main Menu button; with help
+	// open from the menu, the Close Menu Button closes help (the menu comes back), then the menu.
+	[Fact]
+	public void OnlyTheOpenPanelAndTheClosedMenusButtonAreInReach()
+	{
+		GameTestRun.Play();
+		HUD hud = GameController.instance.hud;
+		string menu = "press HUD_IPHONE/Menu System/0 Main Menu/";
+		string[] closedMenu = { menu + "Options", menu + "3 Options Menu/ListContainer3/Help Button", "press HUD_IPHONE/ReviveAmount/Revive Button" };
+		Func<string[], int> unreached = commands => Regex.Matches(GameTestRun.Do(commands), "can't be reached").Count;
+		Assert.Equal(1, unreached(new[] { menu + "Main Menu" }));
+		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "wait 0.5");
+		Assert.Equal(3, unreached(closedMenu));
+		GameTestRun.Do(menu + "Main Menu", menu + "Options", menu + "3 Options Menu/ListContainer3/Help Button", "press HUD_IPHONE/Close Menu Button");
+		Assert.False(Host.Find("HUD_IPHONE/HelpPanel").activeSelf);
+		Assert.True(hud.isMenuOpened);
+		GameTestRun.Do("press HUD_IPHONE/Close Menu Button", "wait 0.5");
+		Assert.False(hud.isMenuOpened);
+		Assert.Equal(3, unreached(closedMenu));
 	}
 }

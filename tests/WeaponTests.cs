@@ -59,6 +59,7 @@ public class WeaponTests : GameTest
 		Do(use);
 		Assert.InRange(hp - boss.currentHP, script.damage[0] - 0.5f, script.damage[0]); // he may heal one tick (0.5) in the hit's frame
 		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
+		Assert.DoesNotContain("Coroutine couldn't be started", GameTestRun.Log); // Lightning darkens the office (darkCover)
 	}
 
 	// A category button shows that category's weapon list and moves the others off the screen.

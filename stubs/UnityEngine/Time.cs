@@ -19,6 +19,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
 		public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
 		public static int frameCount { get { return frames; } }
+		public static float realtimeSinceStartup { get { return frames * FrameSeconds; } }
 
 		internal static void Reset()
 		{

@@ -1,4 +1,4 @@
-// Stand-in for EZ GUI's EZAnimator, which runs the animations each frame in game time (plug-in not available here).
+// Stand-in for EZ GUI's EZAnimator, which runs the animations each frame in frame time, whatever Time.timeScale (plug-in not available here).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,6 +6,7 @@ public class EZAnimator : MonoBehaviour
 {
 	static EZAnimator s_instance;
 	List<EZAnimation> animations = new List<EZAnimation>();
+	float lastTime = Time.realtimeSinceStartup;
 
 	// Made on first use on a hidden object kept across levels.
 	public static EZAnimator instance
@@ -41,7 +42,8 @@ public class EZAnimator : MonoBehaviour
 
 	void Update()
 	{
-		float dt = Time.deltaTime;
+		float dt = Time.realtimeSinceStartup - lastTime;
+		lastTime = Time.realtimeSinceStartup;
 		foreach (EZAnimation anim in animations.ToArray())
 		{
 			if (!animations.Contains(anim))

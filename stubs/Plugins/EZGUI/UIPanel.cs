@@ -3,7 +3,8 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public bool isShown;
+	// A panel is shown where the scene puts it, until it is dismissed.
+	public bool isShown = true;
 
 	public void BringIn()
 	{
