@@ -80,6 +80,7 @@ public class SnowBallWeaponScript : FruitWeaponScript
 				if(hasGrown)
 				{
 					GrownSnowBalls --;
+					hasGrown = false;
 				}
 				
 				if (destroyOnHit)
@@ -130,7 +131,6 @@ public class SnowBallWeaponScript : FruitWeaponScript
 		}
 		else
 		{
-			GrownSnowBalls --;
 			
 			new MessageAttackBoss(part, damage[currentLevel] * growSize * 1.1f, weaponType, woundType, coinsPerHit[currentLevel] * growSize * 1.1f, criticalMultiplier);
 		}
