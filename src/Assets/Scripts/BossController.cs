@@ -529,7 +529,7 @@ public class BossController : MonoBehaviour
 				break;
 				
 			case BodyPartType.LeftHand:
-				Vector3 iSpawnVectorHand = head.transform.position;
+				Vector3 iSpawnVectorHand = leftHand.transform.position;
 				GameObject iNewHand = Instantiate( iBodyPartPrefab, iSpawnVectorHand, Quaternion.identity ) as GameObject;
 				iNewHand.name = "leftHand";
 				iNewHand.transform.rotation = leftHand.transform.rotation;
@@ -538,7 +538,7 @@ public class BossController : MonoBehaviour
 				allBodyParts.Remove( leftHand );
 				allBodyParts.Add( iNewHand.GetComponent<BodyPart>() );
 				Destroy( leftHand.gameObject );
-				leftHand = iNewHand.GetComponent<BodyPartHead>();
+				leftHand = iNewHand.GetComponent<BodyPart>();
 				break;
 		}
 	}
@@ -1307,6 +1307,7 @@ public class BossController : MonoBehaviour
 				}
 			}
 		}
+		isPlayingAction = false;
 	}
 	
 	public void PlayHappyChewingAction( int iNumberOfChews ) {
@@ -1334,6 +1335,7 @@ public class BossController : MonoBehaviour
 				}
 			}
 		}
+		isPlayingAction = false;
 	}
 	
 	// ================================================================================================
