@@ -118,6 +118,11 @@ public class ServerTests : GameTest
 		Assert.True(GameController.instance.isSalesOn);
 		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Main Menu", "wait 1");
 		Assert.Matches(@"^1 day 01:5\d:\d\d$", GameTestRun.Show("HUD_IPHONE/Menu System/0 Main Menu/Background/SaleCounter/SaleCountDown"));
+		// the next start: the saved sale (a weapon and a store item) is applied at load and the server's, unchanged, keeps it on
+		GameTestRun.Do("quit");
+		GameTestRun.Play(folder);
+		WaitForLog("done loading server vars");
+		Assert.True(GameController.instance.isSalesOn);
 	}
 
 	[Fact]

@@ -1684,9 +1684,10 @@ public class GameController : MonoBehaviour {
 			if(currentTime > saveFile.salesBeginTime && currentTime < saveFile.salesEndTime)
 			{
 				//when sales on, need to check whether there are actually weapons that could be applied to Sales before indicating ON
-				int appliedEntries = 0;
+				int appliedEntries = OnSaleWeaponPercentage.Count + OnSaleStoreItemPercentage.Count;
 				if(OnSaleWeaponPercentage.Count == 0 || OnSaleStoreItemPercentage.Count == 0)
 				{
+					appliedEntries = 0;
 					OnSaleWeaponPercentage = new Dictionary<WeaponType, float>  ();
 					OnSaleStoreItemPercentage = new Dictionary<StoreItem, float>  ();
 					for(int i = 0; i<saveFile.onSaleItemIndex.Length; i++)
@@ -3498,11 +3499,12 @@ public class GameController : MonoBehaviour {
 		
 		if(needToReward)
 		{
+			currentCoinReward = awardCoins;
 			UIButton okayButton = rewardPanel.transform.FindChild("OkayButton").GetComponent<UIButton>();
-			okayButton.SetValueChangedDelegate(new EZValueChangedDelegate(FreeCoinTaskOkayButtonDelegate));
+			okayButton.SetValueChangedDelegate(new EZValueChangedDelegate(CoinRewardPanelOkayButtonDelegate));
 			
 			UIButton closeButton = rewardPanel.transform.FindChild("CloseButton").GetComponent<UIButton>();
-			closeButton.SetValueChangedDelegate(new EZValueChangedDelegate(FreeCoinTaskOkayButtonDelegate));
+			closeButton.SetValueChangedDelegate(new EZValueChangedDelegate(CoinRewardPanelOkayButtonDelegate));
 		}
 	}
 	
@@ -4025,7 +4027,12 @@ public class GameController : MonoBehaviour {
 				print ("successs:"+success+"balance:"+balance);
 				if(success){
 					print ("creating aarki diamonds:"+balance);
-					GHUtility.AlertPanel(GetLocalizedString(18)+" "+GetLocalizedString(3)+" "+(int)balance + " "+GetDiamondLocalization((int)balance) +"!", GetLocalizedString(16));
+					currentDiamondReward = balance;
+					GameObject aarkiPanel = GHUtility.AlertPanel(GetLocalizedString(18)+" "+GetLocalizedString(3)+" "+(int)balance + " "+GetDiamondLocalization((int)balance) +"!", GetLocalizedString(16));
+					UIButton okayButton = aarkiPanel.transform.FindChild("OkayButton").GetComponent<UIButton>();
+					okayButton.SetValueChangedDelegate(new EZValueChangedDelegate(DiamondRewardPanelOkayButtonDelegate));
+					UIButton closeButton = aarkiPanel.transform.FindChild("CloseButton").GetComponent<UIButton>();
+					closeButton.SetValueChangedDelegate(new EZValueChangedDelegate(DiamondRewardPanelOkayButtonDelegate));
 				}
 			}
 		}
