@@ -328,7 +328,7 @@ public class MarioPlantBiteWeaponScript : MonoBehaviour
         Destroy(tempRef);
         
     }
-    void onDestroy()
+    void OnDestroy()
     {
         
         detatchBoss();
