@@ -57,7 +57,8 @@ public class WeaponTests : GameTest
 		WeaponScript script = (Resources.Load("Prefabs/Weapon Prefabs/" + weaponPrefab + "Prefab") as GameObject).GetComponent<WeaponScript>();
 		float hp = boss.currentHP, coins = GameController.instance.Coins;
 		Do(use);
-		Assert.InRange(hp - boss.currentHP, script.damage[0] - 0.5f, script.damage[0]); // he may heal one tick (0.5) in the hit's frame
+		float damage = script is ChargableWeaponScript fireball ? fireball.chargedDamage[0] : script.damage[0]; // a held fireball is charged
+		Assert.InRange(hp - boss.currentHP, damage - 0.5f, damage); // he may heal one tick (0.5) in the hit's frame
 		Assert.Equal(script.coinsPerHit[0] * GameController.instance.CurrentCoinsMultiplier(), GameController.instance.Coins - coins, 3);
 		Assert.DoesNotContain("Coroutine couldn't be started", GameTestRun.Log); // Lightning darkens the office (darkCover)
 	}

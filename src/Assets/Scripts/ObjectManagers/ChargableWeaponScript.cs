@@ -232,7 +232,7 @@ public class ChargableWeaponScript : WeaponScript
 			if (_charged) {
 				collisionDamage = chargedDamage[currentLevel];
 			}
-			SendBossDamage(collision);
+			SendBossDamage(collision.collider, collisionDamage);
 			// Play a sound
 			GHUtility.PlaySound(collideBossSounds, transform.position);
 			DoExplosion(explosionRadius, explosionForce, explosionUpwardMult, forcePosition, collision.gameObject);
@@ -277,8 +277,7 @@ public class ChargableWeaponScript : WeaponScript
 		
 			
 		this.InitialLaunch(
-			GameController.instance.currentBossRef.body.transform.position-
-			transform.position,
+			GameController.instance.currentBossRef.body.transform.position,
 			10000);
 
 		_ischarging = false;
