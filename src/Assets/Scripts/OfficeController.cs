@@ -55,7 +55,7 @@ public class OfficeController : MonoBehaviour {
     }
 
     public void ChangeOffice(StoreItem iStoreItem) {
-        if (GameController.instance.currentBossRef == null) {
+        if (GameController.instance.currentBossRef != null) {
             new MessageSpawnBoss(GameController.instance.currentBossRef.costumeType, Vector3.zero);
         }
         print("StoreItem: " + iStoreItem);
