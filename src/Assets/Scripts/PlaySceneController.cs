@@ -533,7 +533,7 @@ public class PlaySceneController : GHTouchableScene
 
 	public GameObject SpawnBoss(CostumeType iCostumeType, Vector3 iPosition)
 	{
-		return SpawnBoss(iCostumeType, new Vector3(0f, 0f, 0f), false, false);
+		return SpawnBoss(iCostumeType, iPosition, false, false);
 	}
 
 	private IEnumerator SetBossHP(BossController iBossRef, float iLastBossHP)
@@ -848,6 +848,7 @@ public class PlaySceneController : GHTouchableScene
 			if (allGHDraggableObjects[i] != null)
 			{
 				allGHDraggableObjects[i - 1] = allGHDraggableObjects[i];
+				allGHDraggableObjects[i] = null;
 			}
 		}
 	}
