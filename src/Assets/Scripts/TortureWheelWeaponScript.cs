@@ -6,6 +6,7 @@ public class TortureWheelWeaponScript : WeaponScript {
 	public float[] releaseTimeByLevel				= new float[]{ 20f, 20f, 20f };
 	
 	private bool bossInTriggerZone					= false;
+	private int bossCollidersInZone					= 0;
 	private bool bossPrimedForAttach				= false;
 	private bool bossIsInChair						= false;
 	private bool bossReleased						= true;
@@ -112,17 +113,23 @@ public class TortureWheelWeaponScript : WeaponScript {
 	}
 	
 	protected void OnTriggerEnter(Collider icollider){
-		bossInTriggerZone = true;
+		if(icollider.GetComponent<GHDraggableObject>() != null){
+			bossCollidersInZone++;
+			bossInTriggerZone = true;
+		}
 	}
 
 	protected void OnTriggerExit(Collider iCollider) {
+		if(iCollider.GetComponent<GHDraggableObject>() != null && bossCollidersInZone > 0){
+			bossCollidersInZone--;
+		}
 		if(iCollider.GetComponent<GHDraggableObject>() != null && iCollider.GetComponent<GHDraggableObject>().isBeingDragged){
 			bossInTriggerZone = false;
 			bossRemoved = true;
 			elapsedTimeBossHeldInChair = 0.0f;
 			print ("Dragged object has left the torture wheel trigger");
 		}
-		bossInTriggerZone = false;
+		bossInTriggerZone = bossCollidersInZone > 0;
 	}
 
 	//methods for attaching and release boss
