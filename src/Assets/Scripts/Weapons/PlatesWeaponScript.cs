@@ -116,7 +116,7 @@ public class PlatesWeaponScript : FruitWeaponScript {
          float relativeVelocity = collision.relativeVelocity.sqrMagnitude;
               
          if(relativeVelocity >= velocityToExplode){
-            if(collision.rigidbody.mass > 2){
+            if(collision.rigidbody == null || collision.rigidbody.mass > 2){
                exploded = true;
                
                
