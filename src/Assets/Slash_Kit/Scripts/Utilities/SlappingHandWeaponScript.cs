@@ -46,7 +46,7 @@ public class SlappingHandWeaponScript : SlashWeaponScript {
 					}
 					isflippedLeft = true;
 				}
-				tmpScale.x = 1;
+				tmpScale.x = tmpScale.y;
 			} else {
 				if(isflippedLeft) {
 					isflippedLeft = false;
