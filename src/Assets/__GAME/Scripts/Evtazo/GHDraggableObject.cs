@@ -108,6 +108,12 @@ public class GHDraggableObject : MonoBehaviour {
 			if(yDirection > MAX_FORCE){
 				yDirection = MAX_FORCE;
 			}
+			if(xDirection < -MAX_FORCE){
+				xDirection = -MAX_FORCE;
+			}
+			if(yDirection < -MAX_FORCE){
+				yDirection = -MAX_FORCE;
+			}
 			draggedObject.rigidbody.AddForce(new Vector3(xDirection*draggedObject.rigidbody.mass,yDirection * draggedObject.rigidbody.mass,0));
 		}
 		if(colliderToDisable != null){
