@@ -30,6 +30,12 @@ public class GHDraggableObjectBossVersion : GHDraggableObject {
 			if(yDirection > MAX_FORCE){
 				yDirection = MAX_FORCE;
 			}
+			if(xDirection < -MAX_FORCE){
+				xDirection = -MAX_FORCE;
+			}
+			if(yDirection < -MAX_FORCE){
+				yDirection = -MAX_FORCE;
+			}
 			flickRigidbody.AddForce(new Vector3(xDirection*flickRigidbody.mass,yDirection * flickRigidbody.mass,0));
 		}
 		
