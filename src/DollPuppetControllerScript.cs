@@ -92,9 +92,15 @@ public class DollPuppetControllerScript : MonoBehaviour
 					transform.localScale = temp;
 					directionflag = false;
 				}
-				Quaternion targetPos = Quaternion.LookRotation(jumpTarget.transform.position, new Vector3(0,0,-1));
+				Quaternion targetPos = Quaternion.LookRotation(jumpTarget.transform.position - transform.position, new Vector3(0,0,-1));
 				targetPos.x = 0f;
 				targetPos.y = 0f;
+				float targetMag = Mathf.Sqrt(targetPos.z * targetPos.z + targetPos.w * targetPos.w);
+				if (targetMag > 0f)
+				{
+					targetPos.z /= targetMag;
+					targetPos.w /= targetMag;
+				}
 				transform.rotation = targetPos;
 			}
 		}		
