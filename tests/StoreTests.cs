@@ -111,6 +111,20 @@ public class StoreTests : GameTest
 		Assert.True(save.favWeapons[0]);
 	}
 
+	// The bar takes any number of favourites; the save keeps the five newest (the trial owns every weapon).
+	[Fact]
+	public void J18_SixFavouritesAreSavedAsTheFiveNewest()
+	{
+		GameTestRun.Play();
+		GameTestRun.Do("press AlertPanelPrefab2(Clone)/OkayButton", "press " + MENU + "Main Menu", "press " + MENU + "1 Weapons Menu/GotoFavMode");
+		WeaponInfo[] office = GameController.instance.GetWeaponList(WeaponCategory.Office);
+		for (int row = 0; row < 6; row++) {
+			Press(WEAPONS + "Office/ListContainer" + (row - row % 2) + "/" + office[row].WeaponType);
+		}
+		GameTestRun.Do("quit");
+		Assert.Equal(office.Take(6).Skip(1).Reverse().Select(info => info.WeaponType.ToString()), GameTestRun.NewestSave().mostRecentWeapons);
+	}
+
 	// A sale window kept in the save is replayed at load: store items cost int(cost - cost * p / 100).
 	[Fact]
 	public void J19_ASavedSaleWindowLowersAStoreItemsPrice()

@@ -1591,7 +1591,7 @@ public class HUD : MonoBehaviour
     public string[] GetMostRecentWeapons()
     {
         string[] mostRecentList = new string[5];
-        for (int i = 0; i < favWeaponList.Count; i++)
+        for (int i = 0; i < favWeaponList.Count && i < mostRecentList.Length; i++)
         {
             UIListItemContainer container = (UIListItemContainer)favWeaponList.GetItem(i);
             UIButton button = container.transform.FindChild(container.name.Replace("ListContainer", "")).GetComponent<UIButton>();
@@ -1606,7 +1606,7 @@ public class HUD : MonoBehaviour
     public bool[] GetFavWeaponsInMostRecentList()
     {
         bool[] favWeaponList1 = new bool[5];
-        for (int i = 0; i < favWeaponList.Count; i++)
+        for (int i = 0; i < favWeaponList.Count && i < favWeaponList1.Length; i++)
         {
             UIListItemContainer container = (UIListItemContainer)favWeaponList.GetItem(i);
             UIButton button = container.transform.FindChild(container.name.Replace("ListContainer", "")).GetComponent<UIButton>();
