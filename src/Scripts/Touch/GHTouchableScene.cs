@@ -137,6 +137,13 @@ public abstract class GHTouchableScene : MonoBehaviour { //interface for scenes 
 			else if(tTouch.phase == TouchPhase.Ended || tTouch.phase == TouchPhase.Canceled) {
 				
 				touchEnded(touchIndex, touchPosition);
+				
+				for(int nT = touchIndex; nT < maxFingers-1; nT++) { //later fingers move down the list
+					touchBeganPositions[nT] = touchBeganPositions[nT+1];
+					previousTouchPositions[nT] = previousTouchPositions[nT+1];
+					holdTimer[nT] = holdTimer[nT+1];
+					isHolding[nT] = isHolding[nT+1];
+				}
 			}
 		} //end for
 			
