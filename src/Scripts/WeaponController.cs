@@ -2185,7 +2185,7 @@ public class WeaponController : MonoBehaviour
 		else if (iTouchType == TouchType.OnEnded)
 		{
 			// if auto fire was not used, that's a rapid click
-			if (readyToAutoFireTimer <= 0 && coolDownTimer <= 0)
+			if (readyToAutoFireTimer > 0 && coolDownTimer <= 0)
 			{ 
 				willFire = true;
 				coolDownTimer = timeBetweenRapidClicks;
