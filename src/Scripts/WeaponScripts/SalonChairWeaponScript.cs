@@ -255,12 +255,20 @@ public class SalonChairWeaponScript : WeaponScript
 
     protected void OnTriggerEnter(Collider icollider)
     {
-        bossInTriggerZone = true;
+        if (isBossCollider(icollider))
+        {
+            bossInTriggerZone = true;
+        }
+    }
+
+    private bool isBossCollider(Collider c)
+    {
+        return (bossBody != null && c.transform == bossBody.transform) || (bossHead != null && c.transform == bossHead.transform);
     }
 
     protected void OnTriggerExit(Collider iCollider)
     {
-        if(iCollider.GetComponent<GHDraggableObject>() != null && iCollider.GetComponent<GHDraggableObject>().isBeingDragged)
+        if(isBossCollider(iCollider))
         {
             bossInTriggerZone = false;
             elapsedTimeBossHeldInChair = 0;
