@@ -2861,7 +2861,8 @@ public class GameController : MonoBehaviour {
 	
 	public ObjRecord[] getObjRecords(int objSet)
 	{
-		ObjRecord[] resultSet = objectives[objSet];
+		ObjRecord[] resultSet;
+		objectives.TryGetValue(objSet, out resultSet);
 		
 		if(resultSet == null || resultSet.Length == 0){
 			print("Does NOT contain objective set");
@@ -2873,7 +2874,8 @@ public class GameController : MonoBehaviour {
 	
 	public bool isObjSetCompleted(int objSet)
 	{
-		ObjRecord[] resultSet = objectives[objSet];
+		ObjRecord[] resultSet;
+		objectives.TryGetValue(objSet, out resultSet);
 		if(resultSet == null || resultSet.Length == 0){
 			print("Does NOT contain objective set");
 			return false;
@@ -2890,7 +2892,8 @@ public class GameController : MonoBehaviour {
 	
 	public bool isObjCompleted(int objSet, int objIndex)
 	{
-		ObjRecord[] resultSet = objectives[objSet];
+		ObjRecord[] resultSet;
+		objectives.TryGetValue(objSet, out resultSet);
 		if(resultSet == null || resultSet.Length == 0 || (objIndex >= resultSet.Length)) {
 			print("Does NOT contain objective set");
 			return false;
@@ -2900,7 +2903,8 @@ public class GameController : MonoBehaviour {
 	
 	public string ObjDescription(int objSet, int objIndex)
 	{
-		ObjRecord[] resultSet = objectives[objSet];
+		ObjRecord[] resultSet;
+		objectives.TryGetValue(objSet, out resultSet);
 		if(resultSet == null || resultSet.Length == 0 || (objIndex >= resultSet.Length)) {
 			print("Does NOT contain objective set");
 			return string.Empty;

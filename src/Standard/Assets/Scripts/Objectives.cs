@@ -75,7 +75,8 @@ public class Objectives : MonoBehaviour {
 	*/
 	public ObjRecord[] getObjRecords(int objSet)
 	{
-		ObjRecord[] objRecords = objectives[objSet];
+		ObjRecord[] objRecords;
+		objectives.TryGetValue(objSet, out objRecords);
 		if (objRecords == null || objRecords.Length == 0)
 		{
 			print("Does NOT contain objective set");
@@ -90,7 +91,8 @@ public class Objectives : MonoBehaviour {
 	*/ 
 	public bool isObjSetCompleted(int objSet)
 	{
-		ObjRecord[] objRecords = objectives[objSet];
+		ObjRecord[] objRecords;
+		objectives.TryGetValue(objSet, out objRecords);
 		if (objRecords == null || objRecords.Length == 0)
 		{
 			print("Does NOT contain objective set");
@@ -115,7 +117,8 @@ public class Objectives : MonoBehaviour {
 	*/
 	public bool isObjCompleted(int objSet, int objIndex)
 	{
-		ObjRecord[] objRecords = objectives[objSet];
+		ObjRecord[] objRecords;
+		objectives.TryGetValue(objSet, out objRecords);
 		if (objRecords == null || objRecords.Length == 0 || objIndex >=objRecords.Length)
 		{
 			print("Does NOT contain objective set");
@@ -131,7 +134,8 @@ public class Objectives : MonoBehaviour {
 	*/
 	public string objDescription(int objSet, int objIndex)
 	{
-		ObjRecord[] objRecords = objectives[objSet];
+		ObjRecord[] objRecords;
+		objectives.TryGetValue(objSet, out objRecords);
 		if (objRecords == null || objRecords.Length == 0 || objIndex >= objRecords.Length)
 		{
 			print("Does NOT contain objective set");
