@@ -27,7 +27,7 @@ public class HoveringMissileWeaponScript : ArrowWeaponScript
 		if(!isLaunching)
 		{
 			// auto rotation for missile
-        if (autoRotateTimer > 0.0f && bossBody.transform != null)
+        if (autoRotateTimer > 0.0f && bossBody != null && bossBody.transform != null)
         {
             autoRotateTimer -= Time.deltaTime;
             Vector3 lookDirection = bossBody.transform.position - this.gameObject.transform.position;
