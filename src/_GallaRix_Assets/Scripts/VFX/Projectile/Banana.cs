@@ -122,6 +122,8 @@ public class PopWeaponScript : FruitWeaponScript {
 
 		canFlyUp = false;
 
+		StartCoroutine (CanFlyUpIEnum ());
+
 		if (Random.value < 0.5f) {
 						GHUtility.PlaySound (Sound.soundImpact11, transform.position, 0.5f);
 				} else {
