@@ -13,6 +13,7 @@ public class PlungerWeaponScript : ArrowWeaponScript{
 	private Collision bossCollision;
 
 	private bool pullFlag;
+	private bool quickPullStarted;
 
 
 	public GameObject EffectsPS;
@@ -44,7 +45,8 @@ public class PlungerWeaponScript : ArrowWeaponScript{
 			}
 
 			if (bossRef.gameObject != null) {
-				if ((gameObject.transform.position - bossRef.gameObject.transform.position).sqrMagnitude < 30f) {
+				if (!quickPullStarted && (gameObject.transform.position - bossRef.gameObject.transform.position).sqrMagnitude < 30f) {
+					quickPullStarted = true;
 					StartCoroutine (QuickPull ());
 				}
 			}
