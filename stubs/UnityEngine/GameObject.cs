@@ -16,7 +16,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		/// <summary>A blank object made up for a missing scene object or asset (see the contract).</summary>
+		/// <summary>A blank object made up for a missing scene object or asset.</summary>
 		public bool isPlaceholder { get; set; }
 
 		public GameObject() : this("New Game Object") { }

@@ -389,8 +389,7 @@ namespace UnityEngine
 			object w = co.routine.Current;
 			if (w is IEnumerator)
 			{
-				Coroutine child = StartCoroutine(co.owner, (IEnumerator)w, null);
-				w = child;
+				w = StartCoroutine(co.owner, (IEnumerator)w, null);
 			}
 			if (w is WaitForSeconds) co.resumeAt = Time.timeD + ((WaitForSeconds)w).seconds;
 			co.waitFor = w;
