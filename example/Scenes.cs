@@ -90,7 +90,7 @@ public static class Scenes
 		remainsWall.transform.localScale = new Vector3(8f, 6f, 0.1f);
 		GameObject boxSize = Root(roots, "BoxSize", typeof(BoxCollider));
 		boxSize.GetComponent<BoxCollider>().isTrigger = true;
-		boxSize.layer = 19; // the layer PlaySceneController.PickObject leaves out, so touches reach what is inside
+		boxSize.layer = GHConst.NonDraggingLayer; // the layer PlaySceneController.PickObject leaves out, so touches reach what is inside
 		boxSize.transform.localScale = new Vector3(8f, 6f, 4f);
 
 		Wall(roots, "Top Wall", new Vector3(0f, 2.9f, 0f), new Vector3(10f, 0.5f, 4f));

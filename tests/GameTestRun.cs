@@ -55,7 +55,7 @@ public static class GameTestRun
 
 	public static SaveFile NewestSave()
 	{
-		return Enumerable.Range(0, 3).Select(i => SaveLoad.ReadSaveFile("KICK_THE_BOSS_SAVE_" + i + ".bin"))
+		return Enumerable.Range(0, GHConst.SAVE_FILE_COUNT).Select(i => SaveLoad.ReadSaveFile("KICK_THE_BOSS_SAVE_" + i + ".bin"))
 			.Where(f => f != null).OrderBy(f => f.saveCount).Last();
 	}
 

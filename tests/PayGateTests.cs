@@ -35,7 +35,7 @@ public class PayGateTests : GameTest
 		GameTestRun.Do("wait 0.5");
 		Assert.Contains(PAY_ASKED, GameTestRun.Log);
 		Assert.Equal(0, Application.loadedLevel);
-		Assert.True(int.Parse(PlayerPrefs.GetString("TotalPlayTime", "0")) >= 600000);
+		Assert.True(int.Parse(PlayerPrefs.GetString("TotalPlayTime", "0")) >= BillngTools.TimeForPayGate);
 		SaveFile save = GameTestRun.NewestSave();
 		Assert.Equal(-1, save.weaponLevels[(int)WeaponType.Chainsaw]);
 		Assert.Equal(0, save.weaponLevels[(int)WeaponType.Thumbtack]);

@@ -76,7 +76,7 @@ public class ServerTests : GameTest
 		BillngTools.addTotalPlayTime(BillngTools.TimeForPayGate + 1);
 		GameTestRun.Do("wait 1"); // the trial is over: the gate's payment fails, the trial's items are taken back
 		SaveFile save = GameTestRun.NewestSave();
-		string name = "KICK_THE_BOSS_SAVE_" + save.saveCount % 3 + ".bin";
+		string name = "KICK_THE_BOSS_SAVE_" + save.saveCount % GHConst.SAVE_FILE_COUNT + ".bin";
 		save.lastDailyRewardDate = DateTime.Now.Date.AddDays(-daysAgo);
 		save.playedConsectiveDays = 2;
 		SaveLoad.WriteSaveFile(name, save);

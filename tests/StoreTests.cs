@@ -129,7 +129,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void J19_ASavedSaleWindowLowersAStoreItemsPrice()
 	{
-		GameTestRun.PlayPaid(Sale(StoreItem.BossDavid, 2, 30f, 1, 10000f));
+		GameTestRun.PlayPaid(Sale(StoreItem.BossDavid, (int)SaleItemType.Store, 30f, 1, 10000f));
 		Assert.Contains("Sales is ON!", GameTestRun.Log);
 		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Store", "press HUD_IPHONE/Menu System/0 Main Menu/2 Store Menu/CategoryBoss");
 		Press(STORE + "Boss/BossDavid/storeItemButton");
@@ -143,7 +143,7 @@ public class StoreTests : GameTest
 	[InlineData(33f, -1, 350f)]
 	public void J19_AWeaponsSalePrice(float percentage, int endHours, float coinsLeft)
 	{
-		GameTestRun.PlayPaid(Sale(WeaponType.Pen, 1, percentage, endHours, 500f));
+		GameTestRun.PlayPaid(Sale(WeaponType.Pen, (int)SaleItemType.Weapon, percentage, endHours, 500f));
 		GameTestRun.Do("press HUD_IPHONE/Menu System/0 Main Menu/Weapon");
 		Press(WEAPONS + "Office/ListContainer2/Pen");
 		Assert.Equal(coinsLeft, GameController.instance.Coins);
