@@ -176,7 +176,7 @@ public class WeaponScript : MonoBehaviour
         Vector3 position = iPosition;
         if (destroyAnimationInFrontOfBoss)
         {
-            position.z = -0.7f;
+            position.z = GHConst.WEAPON_FRONT_PS_Z;
         }
 
         GameObject obj = GameController.instance.InstantiatePS(GetCurrentExplosionPrefab(), position, Quaternion.identity);
@@ -315,7 +315,7 @@ public class WeaponScript : MonoBehaviour
             Vector3 position = transform.position;
             if (destroyAnimationInFrontOfBoss)
             {
-                position.z = -0.54f;
+                position.z = GHConst.WEAPON_FRONT_Z;
             }
             GameController.instance.InstantiatePS(prefabDestroyAnimation, position, Quaternion.identity);
         }
