@@ -43,9 +43,9 @@ public class ServerTests : GameTest
 		Environment.SetEnvironmentVariable("KTB_SERVER", GameServer.Start(path, port));
 	}
 
-	static string Window(double fromHours, double toHours)
+	static string HoursFromNow(double hours)
 	{
-		return "\"" + DateTime.Now.AddHours(fromHours).ToString("yyyy-MM-dd HH:mm:ss") + "\"";
+		return "\"" + DateTime.Now.AddHours(hours).ToString("yyyy-MM-dd HH:mm:ss") + "\"";
 	}
 
 	// Steps the game while the server's replies (real time) come in, until the log holds TEXT.
@@ -111,7 +111,7 @@ public class ServerTests : GameTest
 		string folder = PaidDevice(0);
 		GameServer.Stop();
 		// a new sale pushed by the server (the trial's one applied to nothing: every weapon was owned)
-		StartServer("salesBeginTime=" + Window(-1, 0), "salesEndTime=" + Window(26, 0));
+		StartServer("salesBeginTime=" + HoursFromNow(-1), "salesEndTime=" + HoursFromNow(26));
 		GameTestRun.Play(folder);
 		WaitForLog("done loading server vars");
 		Assert.Contains("Pencil is on sale (forced)", GameTestRun.Log);
@@ -167,7 +167,7 @@ public class ServerTests : GameTest
 	[Fact]
 	public void J35_StartUpCrossPromotionShowsOnTheNextStart()
 	{
-		StartServer("gHAdsStartTime=" + Window(-1, 0), "gHAdsEndTime=" + Window(1, 0));
+		StartServer("gHAdsStartTime=" + HoursFromNow(-1), "gHAdsEndTime=" + HoursFromNow(1));
 		GameTestRun.Play(PaidDevice(0));
 		GameTestRun.Do("wait 1");
 		Assert.Contains("GH: Ad is Kick the Boss 2", GameTestRun.Log);
