@@ -403,7 +403,7 @@ public class BossController : MonoBehaviour
 
 	void PlayRandomFart()
 	{
-		int rand = (int)(UnityEngine.Random.Range(0, 2));
+		int rand = UnityEngine.Random.Range(0, 2);
 		if(rand == 1) {		//quick fart
 			new MessageMakeBossTalk(BossText.Fart, BossSound.Fart1, BossExpression.Taunt);
 		}
@@ -561,7 +561,7 @@ public class BossController : MonoBehaviour
 		int totalWoundSet = lastUpdatedDieCount % numberOfWoundVariations* maxWoundFactor;
 		
 		//Number of wounds the boss should have based on health
-		int numberOfWounds = (int)( ((maxWoundFactor-1) * (1.0f - ((float)currentHPTemp/(float)MAX_HP)))) + totalWoundSet;
+		int numberOfWounds = (int)( ((maxWoundFactor-1) * (1.0f - (currentHPTemp/MAX_HP)))) + totalWoundSet;
 		
 		if(currentSequence < numberOfWounds || iCanReverse) {
 			currentSequence = numberOfWounds;

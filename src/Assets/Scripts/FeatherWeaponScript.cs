@@ -37,7 +37,7 @@ public class FeatherWeaponScript : SlashWeaponScript {
 	private Color pickRandomColour() {
 		if(randomColours!=null && randomColours.Length>0) {
 			int coloursLen = randomColours.Length;
-			int redProbLevel = 2-(int)currentLevel;
+			int redProbLevel = 2-currentLevel;
 			int effectiveColoursLen = coloursLen-redProbLevel*coloursLen/3;
 			return randomColours [Random.Range(0,effectiveColoursLen)];
 		}

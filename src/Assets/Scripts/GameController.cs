@@ -1585,10 +1585,10 @@ public class GameController : MonoBehaviour {
 				}
 				
 				int.TryParse(TryGettingResponseData(responseData, "minWeaponOnSaleCount"), out saveFile.minWeaponOnSaleCount);
-				int totalCount = Mathf.Max(forcedCount, (int)saveFile.minWeaponOnSaleCount);
+				int totalCount = Mathf.Max(forcedCount, saveFile.minWeaponOnSaleCount);
 				totalCount = Mathf.Min(totalCount, weaponNotBoughtList.Count);
 				
-				int randomWeaponCountToAdd = (int)saveFile.minWeaponOnSaleCount;
+				int randomWeaponCountToAdd = saveFile.minWeaponOnSaleCount;
 				
 				onSaleItemIndex = new int[totalCount];			
 				onSaleItemType = new int[totalCount];

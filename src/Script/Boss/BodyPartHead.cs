@@ -45,7 +45,7 @@ public class BodyPartHead : BodyPart {
 			return "Expression_" + 0 + "_" + (int)iExpression + "_" + iExpressionLevel;
 		}
 		else if(costumeType==CostumeType.BossOfficeJerk && iExpression!=BossExpression.Dead && iExpression!=BossExpression.None ) {
-			return "Expression_" + (int)costumeType + "_" + 4 + "_" + (int)(iExpressionLevel);
+			return "Expression_" + (int)costumeType + "_" + 4 + "_" + iExpressionLevel;
 		}
 		else {
 			return "Expression_" + (int)costumeType + "_" + (int)iExpression + "_" + iExpressionLevel;

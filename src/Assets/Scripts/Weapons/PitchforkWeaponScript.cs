@@ -83,7 +83,7 @@ public class PitchforkWeaponScript : SlashWeaponScript {
       SphereCollider tempCollider = (SphereCollider)GetComponent("SphereCollider");
       effectOffsetPosition = (transform.rotation * tempCollider.center)+tempCollider.transform.position;
       
-      GHDraggableObjectBossVersion GHScript = (GHDraggableObjectBossVersion)bossHead.GetComponent<GHDraggableObjectBossVersion>();
+      GHDraggableObjectBossVersion GHScript = bossHead.GetComponent<GHDraggableObjectBossVersion>();
       GHScript.touchBegan(Camera.main.WorldToScreenPoint(effectOffsetPosition));
    }
    
@@ -92,7 +92,7 @@ public class PitchforkWeaponScript : SlashWeaponScript {
       SphereCollider tempCollider = (SphereCollider)GetComponent("SphereCollider");
       effectOffsetPosition = (transform.rotation * tempCollider.center)+tempCollider.transform.position;
    
-      GHDraggableObjectBossVersion GHScript = (GHDraggableObjectBossVersion)bossHead.GetComponent<GHDraggableObjectBossVersion>();
+      GHDraggableObjectBossVersion GHScript = bossHead.GetComponent<GHDraggableObjectBossVersion>();
       GHScript.touchMoved(Camera.main.WorldToScreenPoint(effectOffsetPosition));
    }
    
@@ -106,7 +106,7 @@ public class PitchforkWeaponScript : SlashWeaponScript {
       effectOffsetPosition = (transform.rotation * tempCollider.center)+tempCollider.transform.position;
       bossHead.transform.position = effectOffsetPosition;
       
-      GHDraggableObjectBossVersion GHScript = (GHDraggableObjectBossVersion)bossHead.GetComponent<GHDraggableObjectBossVersion>();
+      GHDraggableObjectBossVersion GHScript = bossHead.GetComponent<GHDraggableObjectBossVersion>();
       GHScript.touchEnded(Camera.main.WorldToScreenPoint(bossHead.transform.position));
       
       transform.parent = bossHead.transform;
@@ -124,7 +124,7 @@ public class PitchforkWeaponScript : SlashWeaponScript {
    private void dropBoss(){
        bossHead.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX  | RigidbodyConstraints.FreezeRotationY;
       
-      GHDraggableObjectBossVersion GHScript = (GHDraggableObjectBossVersion)bossHead.GetComponent<GHDraggableObjectBossVersion>();
+      GHDraggableObjectBossVersion GHScript = bossHead.GetComponent<GHDraggableObjectBossVersion>();
       GHScript.touchEnded(Camera.main.WorldToScreenPoint(bossHead.transform.position));
       
       endPitchforkStab();

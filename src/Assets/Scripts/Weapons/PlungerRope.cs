@@ -30,7 +30,7 @@ public class PlungerRope : MonoBehaviour {
          GameObject tempObj = Instantiate(ropePart, ropeSpot.transform.position, Quaternion.identity) as GameObject;
          tempObj.transform.rotation = gameObject.transform.rotation;
       
-         ((HingeJoint)tempObj.GetComponent<HingeJoint>()).connectedBody = gameObject.GetComponent<Rigidbody>();
+         tempObj.GetComponent<HingeJoint>().connectedBody = gameObject.GetComponent<Rigidbody>();
          
          tempObj.GetComponent<PlungerRope>().Plunger = Plunger;
          tempObj.gameObject.GetComponent<PlungerRope>().count = count - 1;

@@ -39,7 +39,7 @@ public class MatchesWeaponScript : SlashWeaponScript {
                 GameController controller = GameController.instance;
                 GameObject victim = collider.gameObject;
                 Transform victimTransform = collider.gameObject.transform;
-                GameObject ps = (GameObject)controller.InstantiatePS(smokePSPrefab, victimTransform.position, Quaternion.identity);
+                GameObject ps = controller.InstantiatePS(smokePSPrefab, victimTransform.position, Quaternion.identity);
                 if (ps != null)
                 {
                     ps.transform.parent = victimTransform;
