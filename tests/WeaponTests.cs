@@ -105,6 +105,21 @@ public class WeaponTests : GameTest
 		Assert.Null(Host.Find("Rigidbody dragger"));
 	}
 
+	// Six stabs of the pitchfork carry the boss's head with it; a collider set to be off meanwhile is on again when the finger lifts.
+	[Fact]
+	public void J12_APitchforkThatStabbedTheBossCarriesHimUntilLifted()
+	{
+		BossController boss = Play();
+		Select("Pitchfork");
+		boss.head.GetComponent<GHDraggableObjectBossVersion>().colliderToDisable = boss.body.collider;
+		Do("down 200 300");
+		for (int stab = 0; stab < 6; stab++)
+			Do("move 400 310; move 300 310; hit Pitchfork0Prefab(Clone) " + BOSS + "head");
+		Assert.False(boss.body.collider.enabled);
+		Do("up");
+		Assert.True(boss.body.collider.enabled);
+	}
+
 	// The sniper rifle takes the finger: a touch on the boss shoots instead of dragging.
 	[Fact]
 	public void J12_NoDraggingWhileTheSniperRifleIsSelected()

@@ -39,6 +39,9 @@ public class GHDraggableObjectBossVersion : GHDraggableObject {
 			flickRigidbody.AddForce(new Vector3(xDirection*flickRigidbody.mass,yDirection * flickRigidbody.mass,0));
 		}
 		
+		if(colliderToDisable != null){
+			colliderToDisable.enabled = true;
+		}
 		destryoDragger();
 		
 	}	
